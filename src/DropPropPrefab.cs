@@ -39,7 +39,7 @@ public class DropPropPrefab : Photon.MonoBehaviour {
     {
         if(stream.isWriting)
         {
-            stream.SendNext(ProtoSerialize.Serialize(itemInfo));
+            stream.SendNext(ProtoSerialize.Serialize<DropPropItemInfo>(itemInfo));
         }
         else
         {

@@ -6,8 +6,8 @@ using System;
 
 public class UIHomeDirector : MonoBehaviour
 {
-	const string ip = "203.0.113.10";
-	const int port = 81;
+	static string ip { get { return Environment.GetEnvironmentVariable("VERSION_SERVER_IP") ?? "203.0.113.10"; } }
+	static int port { get { return int.Parse(Environment.GetEnvironmentVariable("VERSION_SERVER_PORT") ?? "81"); } }
 	public static UIHomeDirector mInstance;
 
 	[Header("ALL CANVAS")]

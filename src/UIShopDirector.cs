@@ -376,19 +376,19 @@ public class UIShopDirector : MonoBehaviour
     {
         switch (productIdentifier)
         {
-            case "com.prilavan.weaponmasterrune":
+            case JBIAPUtil.weaponmasterrune:
                 UserdataController.EnableShopItem(curGearData.warehouseTag);
                 UserdataController.SetRuneWeaponMasterEnabled();
                 break;
-            case "com.prilavan.armormasterrune":
+            case JBIAPUtil.armormasterrune:
                 UserdataController.EnableShopItem(curGearData.warehouseTag);
                 UserdataController.SetRuneArmorMasterEnabled();
                 break;
-            case "com.prilavan.limitedweaponpack":
+            case JBIAPUtil.limitedweaponpack:
                 UserdataController.EnableShopItem(curGearData.warehouseTag);
                 UserdataController.SetHandbookNum("Sword2", 5);
                 break;
-            case "com.prilavan.limitedarmorpack":
+            case JBIAPUtil.limitedarmorpack:
                 UserdataController.EnableShopItem(curGearData.warehouseTag);
                 UserdataController.SetHandbookNum("Armor2", 5);
                 break;
@@ -407,63 +407,63 @@ public class UIShopDirector : MonoBehaviour
     {
         switch (productIdentifier)
         {
-            case "com.prilavan.copcardpack":
+            case JBIAPUtil.copcardpack:
                 UserdataController.AddWarehouseItemNum(curGearData.warehouseTag, 5);
                 break;
-            case "com.prilavan.spycardpack":
+            case JBIAPUtil.spycardpack:
                 UserdataController.AddWarehouseItemNum(curGearData.warehouseTag, 5);
                 break;
-            case "com.prilavan.weaponmasterrune":
+            case JBIAPUtil.weaponmasterrune:
                 UserdataController.EnableShopItem(curGearData.warehouseTag);
                 UserdataController.SetRuneWeaponMasterEnabled();
                 break;
 
-            case "com.prilavan.armormasterrune":
+            case JBIAPUtil.armormasterrune:
                 UserdataController.EnableShopItem(curGearData.warehouseTag);
                 UserdataController.SetRuneArmorMasterEnabled();
                 break;
-            case "com.prilavan.namemodifycard":
+            case JBIAPUtil.namemodifycard:
                 UserdataController.AddWarehouseItemNum(curGearData.warehouseTag, 1);
                 break;
-            case "com.prilavan.gemslv1pack":
+            case JBIAPUtil.gemslv1pack:
                 UserdataController.AddWarehouseItemNum(curGearData.warehouseTag, 10);
                 break;
-            case "com.prilavan.gemslv2pack":
+            case JBIAPUtil.gemslv2pack:
                 UserdataController.AddWarehouseItemNum(curGearData.warehouseTag, 10);
                 break;
 
-            case "com.prilavan.gemscombinedpack":
+            case JBIAPUtil.gemscombinedpack:
                 UserdataController.AddWarehouseItemNum(ShopwarehouseTags.Gem_Lv1, 20);
                 UserdataController.AddWarehouseItemNum(ShopwarehouseTags.Gem_Lv2, 20);
                 break;
-            case "com.prilavan.limitedweaponpack":
+            case JBIAPUtil.limitedweaponpack:
                 UserdataController.EnableShopItem(curGearData.warehouseTag);
                 UserdataController.SetHandbookNum("Sword2", 5);
                 break;
-            case "com.prilavan.limitedarmorpack":
+            case JBIAPUtil.limitedarmorpack:
                 UserdataController.EnableShopItem(curGearData.warehouseTag);
                 UserdataController.SetHandbookNum("Armor2", 5);
                 break;
 
-            case "com.prilavan.sprintpotionpacksmall":
+            case JBIAPUtil.sprintpotionpacksmall:
                 UserdataController.AddWarehouseItemNum(curGearData.warehouseTag, 5);
                 break;
-            case "com.prilavan.sprintpotionpackbig":
+            case JBIAPUtil.sprintpotionpackbig:
                 UserdataController.AddWarehouseItemNum(curGearData.warehouseTag, 18);
                 break;
-            case "com.prilavan.ragepotionpacksmall":
+            case JBIAPUtil.ragepotionpacksmall:
                 UserdataController.AddWarehouseItemNum(curGearData.warehouseTag, 5);
                 break;
-            case "com.prilavan.ragepotionpackbig":
+            case JBIAPUtil.ragepotionpackbig:
                 UserdataController.AddWarehouseItemNum(curGearData.warehouseTag, 18);
                 break;
-            case "com.prilavan.recoverypotionpacksmall":
+            case JBIAPUtil.recoverypotionpacksmall:
                 UserdataController.AddWarehouseItemNum(curGearData.warehouseTag, 5);
                 break;
-            case "com.prilavan.recoverypotionpackbig":
+            case JBIAPUtil.recoverypotionpackbig:
                 UserdataController.AddWarehouseItemNum(curGearData.warehouseTag, 18);
                 break;
-            case "com.prilavan.consumablescombinedpack":
+            case JBIAPUtil.consumablescombinedpack:
                 UserdataController.AddWarehouseItemNum("Cop Card", 5);
                 UserdataController.AddWarehouseItemNum("Spy Card", 5);
                 UserdataController.AddWarehouseItemNum(ShopwarehouseTags.Gem_Lv1, 10);
@@ -472,13 +472,13 @@ public class UIShopDirector : MonoBehaviour
                 UserdataController.AddWarehouseItemNum(ShopwarehouseTags.SprintPotion, 5);
                 UserdataController.AddWarehouseItemNum(ShopwarehouseTags.RecoveryPotion, 5);
                 break;
-            case "com.prilavan.coinsx30":
+            case JBIAPUtil.coinsx30:
                 UserdataController.AddCoin(30);
                 break;
-            case "com.prilavan.coinsx160":
+            case JBIAPUtil.coinsx160:
                 UserdataController.AddCoin(160);
                 break;
-            case "com.prilavan.coinsx660":
+            case JBIAPUtil.coinsx660:
                 UserdataController.AddCoin(660);
                 break;
             default:
@@ -497,21 +497,21 @@ public class UIShopDirector : MonoBehaviour
     {
         switch (productIdentifier)
         {
-            case "com.prilavan.weaponmasterrune":
+            case JBIAPUtil.weaponmasterrune:
                 UserdataController.EnableShopItem(ShopwarehouseTags.RuneWeaponMaster);
                 UserdataController.SetRuneWeaponMasterEnabled();
                 break;
 
-            case "com.prilavan.armormasterrune":
+            case JBIAPUtil.armormasterrune:
                 UserdataController.EnableShopItem(ShopwarehouseTags.RuneArmorMaster);
                 UserdataController.SetRuneArmorMasterEnabled();
                 break;
 
-            case "com.prilavan.limitedweaponpack":
+            case JBIAPUtil.limitedweaponpack:
                 UserdataController.EnableShopItem(ShopwarehouseTags.LimitedWeaponPack);
                 UserdataController.SetHandbookNum("Sword2", 5);
                 break;
-            case "com.prilavan.limitedarmorpack":
+            case JBIAPUtil.limitedarmorpack:
                 UserdataController.EnableShopItem(ShopwarehouseTags.LimitedArmorPack);
                 UserdataController.SetHandbookNum("Armor2", 5);
                 break;

@@ -1,0 +1,107 @@
+// The example host, the start of the game: it does the engine's part and no more. It builds the
+// scenes (Scenes), runs the player loop and turns each line of standard input into what a player
+// does; the stand-ins print logs, URLs, sounds and scene loads as they happen.
+using System;
+using System.Globalization;
+using UnityEngine;
+using UnityEngine.UI;
+using Object = UnityEngine.Object;
+
+public static class Program
+{
+	public static void Main(string[] args)
+	{
+		// The version check asks a local address unless one is set.
+		if (Environment.GetEnvironmentVariable("VERSION_SERVER_IP") == null) Environment.SetEnvironmentVariable("VERSION_SERVER_IP", "localhost");
+		if (Environment.GetEnvironmentVariable("VERSION_SERVER_PORT") == null) Environment.SetEnvironmentVariable("VERSION_SERVER_PORT", "9");
+		Scenes.Register();
+		Host.LoadScene(args.Length > 0 ? args[0] : "UIHome");
+		Host.Frame();
+		string line;
+		while ((line = Console.ReadLine()) != null)
+		{
+			if (line.Trim() == "" || line.StartsWith("#")) continue;
+			Console.WriteLine("> " + line);
+			try { Execute(line); }
+			catch (Exception e) { Console.WriteLine("[Exception] " + e); }
+		}
+	}
+
+	// click PATH | type PATH TEXT | touch PATH | leave PATH | wait SECONDS | show [PATH]
+	// | room NAME PLAYERS MAX open|closed | seat NAME
+	public static void Execute(string line)
+	{
+		var w = line.Trim().Split(' ', 2);
+		var rest = w.Length > 1 ? w[1].Trim() : "";
+		switch (w[0])
+		{
+			case "click": Click(rest); break;
+			case "type":
+				var p = rest.Split(' ', 2);
+				Type(p[0], p.Length > 1 ? p[1] : "");
+				break;
+			case "touch":
+			case "leave":
+				var me = JBRoomLogic.mInstance ? JBRoomLogic.mInstance.localPlayer : null;
+				var target = Find(rest);
+				if (me == null) Say("no local player");
+				else if (target != null && w[0] == "touch") Host.TriggerEnter(me, target);
+				else if (target != null) Host.TriggerExit(me, target);
+				break;
+			case "wait": Host.Run(float.Parse(rest, CultureInfo.InvariantCulture)); return;
+			case "show": Show(rest); return;
+			case "room":
+				var r = rest.Split(' ');
+				PhotonServer.AddRoom(r[0], int.Parse(r[1]), int.Parse(r[2]), r[3] == "open", "Guest");
+				break;
+			case "seat":
+				if (PhotonNetwork.room == null) { Say("not in a room"); break; }
+				PhotonServer.InstantiateFor(PhotonServer.SeatPlayer(rest), JBRoomLogic.networkPlayerPrefabName, Vector3.zero, Quaternion.identity);
+				break;
+			default: Say("unknown command " + w[0]); return;
+		}
+		Host.Frame();
+	}
+
+	static void Say(string s) => Console.WriteLine("[Host] " + s);
+
+	static GameObject Find(string path)
+	{
+		var g = GameObject.Find(path);
+		if (g == null) Say("no active object " + path);
+		return g;
+	}
+
+	static void Click(string path)
+	{
+		var g = Find(path);
+		if (g == null) return;
+		if (g.GetComponent<Button>() is Button b && b) { if (!b.interactable) Say(path + " is not interactable"); b.Press(); }
+		else if (g.GetComponent<Toggle>() is Toggle t && t) t.Press();
+		else Say("nothing to click at " + path);
+	}
+
+	// Sets the field's text (its change handler runs) and its shown Text child, as typing does.
+	static void Type(string path, string text)
+	{
+		var f = Find(path)?.GetComponent<InputField>();
+		if (f == null) { Say("no input field at " + path); return; }
+		f.text = text;
+		if (f.transform.Find("Text")?.GetComponent<Text>() is Text t) t.text = f.text;
+	}
+
+	static void Show(string path)
+	{
+		var roots = path == "" ? Array.FindAll(Object.FindObjectsOfType<Transform>(), x => x.parent == null) : new[] { Find(path)?.transform };
+		foreach (var root in roots)
+			if (root != null)
+				foreach (var t in root.GetComponentsInChildren<Transform>())
+				{
+					var f = t.GetComponent<InputField>();
+					var x = t.GetComponent<Text>();
+					if (f != null) Console.WriteLine("  " + SceneKit.PathOf(t) + ": [" + f.text + "]");
+					else if (x != null && x.text != "" && t.parent?.GetComponent<InputField>() == null)
+						Console.WriteLine("  " + SceneKit.PathOf(t) + ": " + x.text.Replace("\n", " | "));
+				}
+	}
+}

@@ -1,0 +1,6 @@
+public class ArmorData {
+	public string tag;
+	public string name;
+	public int defense;
+	public int rank;
+}

@@ -1,0 +1,32 @@
+using UnityEngine;
+
+/// <summary>
+/// A chest of the room. Its view id is kept in the shared chest data at its index, where the
+/// open and close RPCs look it up.
+/// </summary>
+public class ChestPrefab : Photon.MonoBehaviour {
+
+	public int index;
+	public Transform lid;
+
+	private const float lidOpenAngle = -110f;
+
+	void Start () {
+		ChestData data = JBNetworkGlobalInfo.mInstance.chestData;
+		while (data.chestViewIdList.Count <= index) {
+			data.chestViewIdList.Add(0);
+		}
+		while (data.chestStatusList.Count <= index) {
+			data.chestStatusList.Add(false);
+		}
+		data.chestViewIdList[index] = photonView.viewID;
+	}
+
+	public void OpenChest (int chestIndex) {
+		lid.localEulerAngles = new Vector3(lidOpenAngle, 0f, 0f);
+	}
+
+	public void CloseChest () {
+		lid.localEulerAngles = Vector3.zero;
+	}
+}

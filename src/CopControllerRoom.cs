@@ -1,0 +1,7 @@
+public enum CopControllerRoom {
+	CopToPassage,
+	CopToOffice,
+	CopToPlayGround,
+	CopToJailHall,
+	CopToShip
+}

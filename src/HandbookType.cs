@@ -1,0 +1,5 @@
+public enum HandbookType {
+	Nil,
+	Weapon,
+	Armor
+}

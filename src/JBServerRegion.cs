@@ -1,0 +1,8 @@
+public enum JBServerRegion {
+	ASIA,
+	AU,
+	EU,
+	JP,
+	US,
+	DEFAULT = 255
+}

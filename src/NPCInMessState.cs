@@ -1,0 +1,5 @@
+public enum NPCInMessState {
+	Idle,
+	Talking,
+	Talked
+}

@@ -1,0 +1,5 @@
+namespace ObveVo {
+	public enum AnimatorType {
+		Default
+	}
+}

@@ -1,0 +1,6 @@
+namespace ObveVo {
+	public enum REPlayerState {
+		Alive,
+		Dead
+	}
+}

@@ -1,0 +1,15 @@
+// Stands in for the PUN client / game server (not rebuilt): a single-client stand-in in this process.
+// The PUN enums and the [RPC] attribute.
+using System;
+
+public enum PhotonTargets { All, Others, MasterClient, AllBuffered, OthersBuffered, AllViaServer, AllBufferedViaServer }
+
+public enum ConnectionState { Disconnected, Connecting, Connected, Disconnecting, InitializingApplication }
+
+public enum ClientState { ConnectingToMasterserver, JoinedLobby, Joining, Joined, Disconnected }
+
+public enum CloudRegionCode { eu = 0, us = 1, asia = 2, jp = 3, none = 4, au = 5 }
+
+[AttributeUsage(AttributeTargets.Method)]
+public class RPCAttribute : Attribute {
+}
