@@ -15,8 +15,7 @@ public static class Program
 		if (Environment.GetEnvironmentVariable("VERSION_SERVER_IP") == null) Environment.SetEnvironmentVariable("VERSION_SERVER_IP", "localhost");
 		if (Environment.GetEnvironmentVariable("VERSION_SERVER_PORT") == null) Environment.SetEnvironmentVariable("VERSION_SERVER_PORT", "9");
 		Scenes.Register();
-		Host.LoadScene(args.Length > 0 ? args[0] : "UIHome");
-		Host.Frame();
+		Start(args.Length > 0 ? args[0] : Scenes.Home);
 		string line;
 		while ((line = Console.ReadLine()) != null)
 		{
@@ -25,6 +24,18 @@ public static class Program
 			try { Execute(line); }
 			catch (Exception e) { Console.WriteLine("[Exception] " + e); }
 		}
+	}
+
+	// Loads that scene; the room is reached as a player does, by creating one in the lobby.
+	public static void Start(string scene)
+	{
+		Host.LoadScene(scene == Scenes.Room ? Scenes.Lobby : scene);
+		Host.Frame();
+		if (scene != Scenes.Room) return;
+		Host.Run(PhotonServer.connectDelay + 0.1f);
+		Execute("click Canvas(RoomList)/mGoButtonSet/Button(CreateRoom)");
+		Execute("click Canvas(CreateRoom)/Button(Create)");
+		Host.Run(2.5f);
 	}
 
 	// click PATH | type PATH TEXT | touch PATH | leave PATH | wait SECONDS | show [PATH]
@@ -60,7 +71,10 @@ public static class Program
 				break;
 			default: Say("unknown command " + w[0]); return;
 		}
+		var level = Host.loadedLevelName;
 		Host.Frame();
+		// A scene loaded at the end of that frame gets its first frame too (Start).
+		if (Host.loadedLevelName != level) Host.Frame();
 	}
 
 	static void Say(string s) => Console.WriteLine("[Host] " + s);
