@@ -39,7 +39,7 @@ public static class Program
 	}
 
 	// click PATH | type PATH TEXT | touch PATH | leave PATH | wait SECONDS | show [PATH]
-	// | room NAME PLAYERS MAX open|closed | seat NAME
+	// | room NAME PLAYERS MAX open|closed | seat NAME | unseat NAME
 	public static void Execute(string line)
 	{
 		var w = line.Trim().Split(' ', 2);
@@ -67,7 +67,13 @@ public static class Program
 				break;
 			case "seat":
 				if (PhotonNetwork.room == null) { Say("not in a room"); break; }
+				PhotonServer.onRpcToOther = PlaySeated;
 				PhotonServer.InstantiateFor(PhotonServer.SeatPlayer(rest), JBRoomLogic.networkPlayerPrefabName, Vector3.zero, Quaternion.identity);
+				break;
+			case "unseat":
+				var other = Array.Find(PhotonNetwork.otherPlayers, x => x.name == rest);
+				if (other == null) Say("no player " + rest);
+				else PhotonServer.RemovePlayer(other);
 				break;
 			default: Say("unknown command " + w[0]); return;
 		}
@@ -75,6 +81,15 @@ public static class Program
 		Host.Frame();
 		// A scene loaded at the end of that frame gets its first frame too (Start).
 		if (Host.loadedLevelName != level) Host.Frame();
+	}
+
+	// A seated client's part: its character takes the role the master sends it, and its stream
+	// (what its OnPhotonSerializeView writes: those attributes) reaches our copy of that character.
+	static void PlaySeated(PhotonPlayer player, string method, object[] args)
+	{
+		if (method != "OnAllocatePlayerRole") return;
+		foreach (var c in Object.FindObjectsOfType<RENetworkCharacter>())
+			if (c.photonView.ownerId == player.ID) PhotonServer.Stream(c.photonView, args);
 	}
 
 	static void Say(string s) => Console.WriteLine("[Host] " + s);

@@ -22,8 +22,8 @@ public static class Scenes
 	#region home
 	public static void BuildHome()
 	{
-		Data();
-		Add<JBPaymentDirector>("JBPaymentDirector");
+		var data = Data();
+		Add<JBPaymentDirector>("JBPaymentDirector").gameObject.AddComponent<JBAmazonPaymentManager>();
 		Add<JBRateUsPopUp>("JBRateUsPopUp").gameObject.AddComponent<JBAndroidRateUsPopUP>();
 		Add<RecordingNew>("RecordingNew");
 		var audios = Fill(Add<UIAudios>("UIAudios"));
@@ -83,7 +83,15 @@ public static class Scenes
 
 		BuildShop(C("Shop"), B);
 		C("Mystery").AddComponent<UIMysteryDirector>();
-		Prefab("Toggle(MysteryGearCell)", GearCell);
+		// The mystery offers, one cell each, as its grid holds them.
+		var offers = Add<ToggleGroup>("mysteryGrid", C("Mystery"));
+		foreach (var d in data.ReadMysteryItem())
+		{
+			var cell = UnityEngine.Object.Instantiate(Prefab("Toggle(MysteryGearCell)", GearCell));
+			cell.transform.SetParent(offers.transform);
+			cell.GetComponent<Toggle>().group = offers;
+			cell.GetComponent<GearPrefab>().InitGearInfo(d);
+		}
 		var bag = Fill(Add<CharacterManagerInBag>("CharacterInBag", C("WareHouse")));
 		bag.gameObject.AddComponent<PlayerInBagRotate>();
 	}
@@ -264,7 +272,9 @@ public static class Scenes
 	static System.Collections.Generic.List<GameObject> Points(string name, GameObject parent, int n)
 	{
 		var l = new System.Collections.Generic.List<GameObject>();
+		// Spots of the map, each at its own place.
 		for (int i = 0; i < n; i++) l.Add(Go(name + "_" + i, parent));
+		for (int i = 0; i < n; i++) l[i].transform.position = new Vector3(10 * (i + 1), 0, 0);
 		return l;
 	}
 

@@ -15,6 +15,8 @@ public class JBGPPaymentManager : MonoBehaviour
 
 	public static void init()
 	{
+		if (_isInited) return;
+		_isInited = true;
 		SA_Singleton<AndroidInAppPurchaseManager>.instance.addProduct("com.cnrjb2.copcardpack");
 		SA_Singleton<AndroidInAppPurchaseManager>.instance.addProduct("com.cnrjb2.spycardpack");
 		

@@ -40,6 +40,10 @@ public class RENetworkCharacter : Photon.MonoBehaviour {
 		}
 		playerAttributes = attributes;
 		JBLocalGlobalInfo.mInstance.InitRoleHpRecoverCycle();
+		// Robbers and the spy get the vote button, locked until its cooldown ends.
+		if (attributes.team == PunTeams.Team.robber || attributes.team == PunTeams.Team.spy) {
+			UIVoteManager.mInstance.ShowVoteBtnCannotVote();
+		}
 	}
 
 	void OnPhotonSerializeView (PhotonStream stream, PhotonMessageInfo info) {

@@ -10,6 +10,7 @@ public static class PhotonServer {
 	public static float connectDelay = 1f;
 	public static int ping = 50;
 	public static List<string> rpcLog = new List<string>();
+	public static Action<PhotonPlayer, string, object[]> onRpcToOther;	// the host plays that client's part
 	internal static List<Room> rooms = new List<Room>();
 	internal static Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
 	internal static float connectTimer;
@@ -59,6 +60,8 @@ public static class PhotonServer {
 	}
 
 	public static void Reset() {
+		connectDelay = 1f;
+		ping = 50;
 		PhotonNetwork.state = ConnectionState.Disconnected;
 		PhotonNetwork.room = null;
 		PhotonNetwork.insideLobby = false;
@@ -67,6 +70,15 @@ public static class PhotonServer {
 		rooms.Clear();
 		prefabs.Clear();
 		rpcLog.Clear();
+		onRpcToOther = null;
+	}
+
+	// What the owner's OnPhotonSerializeView wrote reaches this client's copy of the view.
+	public static void Stream(PhotonView view, object[] written) {
+		PhotonMessageInfo info = new PhotonMessageInfo { sender = view.owner, photonView = view };
+		foreach (MonoBehaviour mb in view.GetComponents<MonoBehaviour>()) {
+			Call(mb, "OnPhotonSerializeView", false, new object[] { new PhotonStream(false, written), info }, null);
+		}
 	}
 
 	#region client side

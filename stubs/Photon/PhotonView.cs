@@ -52,6 +52,9 @@ public class PhotonView : MonoBehaviour {
 			Run(methodName, parameters);
 		} else {
 			PhotonServer.rpcLog.Add(methodName + "->" + targetPlayer.name);
+			if (PhotonServer.onRpcToOther != null) {
+				PhotonServer.onRpcToOther(targetPlayer, methodName, parameters);
+			}
 		}
 	}
 
