@@ -39,7 +39,7 @@ public static class Program
 	}
 
 	// click PATH | type PATH TEXT | touch PATH | leave PATH | wait SECONDS | show [PATH]
-	// | room NAME PLAYERS MAX open|closed | seat NAME | unseat NAME
+	// | room NAME PLAYERS MAX open|closed | seat NAME | unseat NAME | rate RATED|REMIND|DECLINED
 	public static void Execute(string line)
 	{
 		var w = line.Trim().Split(' ', 2);
@@ -74,6 +74,10 @@ public static class Program
 				var other = Array.Find(PhotonNetwork.otherPlayers, x => x.name == rest);
 				if (other == null) Say("no player " + rest);
 				else PhotonServer.RemovePlayer(other);
+				break;
+			case "rate":
+				if (AndroidRateUsPopUp.current == null) Say("no rate dialog");
+				else AndroidRateUsPopUp.current.Answer(Enum.Parse<AndroidDialogResult>(rest));
 				break;
 			default: Say("unknown command " + w[0]); return;
 		}

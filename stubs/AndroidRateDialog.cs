@@ -1,5 +1,5 @@
 // Stand-in for the Android native plug-in's rate-us dialog (AndroidRateUsPopUp, AndroidDialogResult),
-// shaped like its iOS twin IOSRateUsPopUp. No dialog is shown: a test or the host answers the open
+// shaped like its iOS twin IOSRateUsPopUp. The dialog is printed as "[Dialog] title: message"; a test or the host answers the open
 // one with AndroidRateUsPopUp.current.Answer(result); RATED opens the store url, as the plug-in does.
 using System;
 using UnityEngine;
@@ -14,6 +14,7 @@ public class AndroidRateUsPopUp
 
 	public static AndroidRateUsPopUp Create(string title, string message, string url)
 	{
+		Console.WriteLine("[Dialog] " + title + ": " + message);
 		return current = new AndroidRateUsPopUp { title = title, message = message, url = url };
 	}
 
