@@ -41,12 +41,10 @@ public static class SceneKit
 	}
 
 	// Fills the named fields as children of the object held by field `node` (made first if unset).
-	public static GameObject Nest(Component c, string node, params string[] fields)
+	public static void Nest(Component c, string node, params string[] fields)
 	{
 		var v = Make(c, FieldOf(c, node), c.gameObject);
-		var n = v as GameObject ?? ((Component)v).gameObject;
-		foreach (var f in fields) Make(c, FieldOf(c, f), n);
-		return n;
+		Nest(c, v as GameObject ?? ((Component)v).gameObject, fields);
 	}
 
 	// Fills the named fields as children of parent.

@@ -20,7 +20,7 @@ public static class Scenes
 	}
 
 	#region home
-	public static void BuildHome()
+	static void BuildHome()
 	{
 		var data = Data();
 		Add<JBPaymentDirector>("JBPaymentDirector").gameObject.AddComponent<JBAmazonPaymentManager>();
@@ -141,7 +141,7 @@ public static class Scenes
 	#endregion
 
 	#region loading and lobby
-	public static void BuildLoading()
+	static void BuildLoading()
 	{
 		Data();
 		var canvas = Go("Canvas(Loading)");
@@ -158,7 +158,7 @@ public static class Scenes
 		return Fill(a);
 	}
 
-	public static void BuildLobby()
+	static void BuildLobby()
 	{
 		Data();
 		Add<JBNetworkKit>("JBNetworkKit");
@@ -212,7 +212,7 @@ public static class Scenes
 	#endregion
 
 	#region room
-	public static void BuildRoom()
+	static void BuildRoom()
 	{
 		Data();
 		Sounds();

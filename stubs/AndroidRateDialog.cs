@@ -9,13 +9,13 @@ public enum AndroidDialogResult { RATED, REMIND, DECLINED }
 public class AndroidRateUsPopUp
 {
 	public static AndroidRateUsPopUp current;
-	public string title, message, url;
+	public string url;
 	public event Action<AndroidDialogResult> OnComplete;
 
 	public static AndroidRateUsPopUp Create(string title, string message, string url)
 	{
 		Console.WriteLine("[Dialog] " + title + ": " + message);
-		return current = new AndroidRateUsPopUp { title = title, message = message, url = url };
+		return current = new AndroidRateUsPopUp { url = url };
 	}
 
 	public void Answer(AndroidDialogResult result)

@@ -52,10 +52,8 @@ public class MobileFPSInputController : MonoBehaviour
 
 public class Ladder : MonoBehaviour
 {
-	public Vector3 climbDirection = Vector3.up;
-
 	public Vector3 ClimbDirection()
 	{
-		return climbDirection;
+		return Vector3.up;
 	}
 }

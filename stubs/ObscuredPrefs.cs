@@ -19,7 +19,7 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 			set { path = value; Load(); }
 		}
 
-		public static void Load()
+		static void Load()
 		{
 			values = File.Exists(path) ? JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(path)) : new Dictionary<string, string>();
 		}

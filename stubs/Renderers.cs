@@ -17,8 +17,7 @@ namespace ObveVo
 
 		public void InitSkinEditorPlayer(string skin, string armor)
 		{
-			this.skin = skin;
-			this.armor = armor;
+			InitStorePlayer(skin, armor);
 		}
 	}
 
@@ -37,14 +36,12 @@ namespace ObveVo
 
 		public void RenderItemForStorePlayer(string item)
 		{
-			this.item = item;
-			firstPerson = false;
+			RenderItemForLocalPlayer(item, false);
 		}
 
 		public void RenderDroppedItem(string item)
 		{
-			this.item = item;
-			firstPerson = false;
+			RenderItemForLocalPlayer(item, false);
 		}
 
 		public IEnumerator AutoRotation()

@@ -2,11 +2,9 @@
 // The PUN enums and the [RPC] attribute.
 using System;
 
-public enum PhotonTargets { All, Others, MasterClient, AllBuffered, OthersBuffered, AllViaServer, AllBufferedViaServer }
+public enum PhotonTargets { All, MasterClient }
 
-public enum ConnectionState { Disconnected, Connecting, Connected, Disconnecting, InitializingApplication }
-
-public enum ClientState { ConnectingToMasterserver, JoinedLobby, Joining, Joined, Disconnected }
+public enum ConnectionState { Disconnected, Connecting, Connected }
 
 public enum CloudRegionCode { eu = 0, us = 1, asia = 2, jp = 3, none = 4, au = 5 }
 

@@ -15,19 +15,8 @@ public static class PhotonNetwork {
 	public static bool connected { get { return state == ConnectionState.Connected; } }
 	public static bool connectedAndReady { get { return connected && PhotonServer.op == null; } }
 
-	public static ClientState connectionStateDetailed {
-		get {
-			if (state != ConnectionState.Connected) {
-				return state == ConnectionState.Connecting ? ClientState.ConnectingToMasterserver : ClientState.Disconnected;
-			}
-			return PhotonServer.op != null ? ClientState.Joining : room != null ? ClientState.Joined : ClientState.JoinedLobby;
-		}
-	}
-
 	public static string playerName { get { return player.name; } set { player.name = value; } }
-	public static PhotonPlayer masterClient { get { return room == null ? null : room.master; } }
 	public static bool isMasterClient { get { return room != null && room.master == player; } }
-	public static PhotonPlayer[] playerList { get { return room == null ? new[] { player } : room.players.ToArray(); } }
 	public static PhotonPlayer[] otherPlayers { get { return room == null ? new PhotonPlayer[0] : room.players.FindAll(p => !p.isLocal).ToArray(); } }
 
 	public static int GetPing() {
@@ -40,7 +29,7 @@ public static class PhotonNetwork {
 	#endregion
 
 	#region connection
-	public static bool ConnectUsingSettings(string gameVersion) {
+	public static bool ConnectToRegion(CloudRegionCode region, string gameVersion) {
 		if (state != ConnectionState.Disconnected) {
 			return false;
 		}
@@ -50,43 +39,24 @@ public static class PhotonNetwork {
 		return true;
 	}
 
-	public static bool ConnectToRegion(CloudRegionCode region, string gameVersion) {
-		return ConnectUsingSettings(gameVersion);
-	}
-
 	public static void Disconnect() {
 		if (state == ConnectionState.Disconnected) {
 			return;
 		}
-		bool wasInRoom = room != null;
 		Leave();
 		state = ConnectionState.Disconnected;
 		insideLobby = false;
-		PhotonServer.Later(() => {
-			if (wasInRoom) {
-				PhotonServer.Send("OnLeftRoom");
-			}
-			PhotonServer.Send("OnDisconnectedFromPhoton");
-		});
+		PhotonServer.op = null;
 	}
 	#endregion
 
 	#region rooms
-	public static bool CreateRoom(string roomName) {
-		return CreateRoom(roomName, new RoomOptions(), null);
-	}
-
-	public static bool CreateRoom(string roomName, bool isVisible, bool isOpen, int maxPlayers) {
-		return CreateRoom(roomName, new RoomOptions { isVisible = isVisible, isOpen = isOpen, maxPlayers = maxPlayers }, null);
-	}
-
 	public static bool CreateRoom(string roomName, RoomOptions roomOptions, TypedLobby typedLobby) {
 		if (!connectedAndReady || room != null) {
 			return false;
 		}
 		PhotonServer.Later(() => {
 			if (PhotonServer.rooms.Exists(r => r.name == roomName)) {
-				Fail("OnPhotonCreateRoomFailed", 32766, "A game with the specified id already exist.");
 				return;
 			}
 			Room created = new Room(string.IsNullOrEmpty(roomName) ? Guid.NewGuid().ToString() : roomName, roomOptions.maxPlayers, roomOptions.isOpen, roomOptions.isVisible);
@@ -94,7 +64,6 @@ public static class PhotonNetwork {
 				created.customProperties.Merge(roomOptions.customRoomProperties);
 			}
 			Enter(created);
-			PhotonServer.Send("OnCreatedRoom");
 			PhotonServer.Send("OnJoinedRoom");
 		});
 		return true;
@@ -106,13 +75,7 @@ public static class PhotonNetwork {
 		}
 		PhotonServer.Later(() => {
 			Room found = PhotonServer.rooms.Find(r => r.name == roomName);
-			if (found == null) {
-				Fail("OnPhotonJoinRoomFailed", 32758, "Game does not exist");
-			} else if (!found.open) {
-				Fail("OnPhotonJoinRoomFailed", 32764, "Game closed");
-			} else if (found.full) {
-				Fail("OnPhotonJoinRoomFailed", 32765, "Game full");
-			} else {
+			if (found != null && found.open && !found.full) {
 				Enter(found);
 				PhotonServer.Send("OnJoinedRoom");
 			}
@@ -126,9 +89,7 @@ public static class PhotonNetwork {
 		}
 		PhotonServer.Later(() => {
 			Room found = PhotonServer.rooms.Find(r => r.open && r.visible && !r.full);
-			if (found == null) {
-				Fail("OnPhotonRandomJoinFailed", 32760, "No match found");
-			} else {
+			if (found != null) {
 				Enter(found);
 				PhotonServer.Send("OnJoinedRoom");
 			}
@@ -141,10 +102,6 @@ public static class PhotonNetwork {
 			return false;
 		}
 		Leave();
-		PhotonServer.Later(() => {
-			PhotonServer.Send("OnLeftRoom");
-			PhotonServer.Send("OnJoinedLobby");
-		});
 		return true;
 	}
 
@@ -168,23 +125,15 @@ public static class PhotonNetwork {
 		room = null;
 		insideLobby = true;
 	}
-
-	static void Fail(string callback, short code, string message) {
-		PhotonServer.Send(callback, (object)new object[] { code, message });
-	}
 	#endregion
 
 	#region objects
 	public static GameObject Instantiate(string prefabName, Vector3 position, Quaternion rotation, int group) {
-		return Instantiate(prefabName, position, rotation, group, null);
-	}
-
-	public static GameObject Instantiate(string prefabName, Vector3 position, Quaternion rotation, int group, object[] data) {
 		if (room == null) {
 			Debug.LogError("PhotonNetwork.Instantiate outside a room: " + prefabName);
 			return null;
 		}
-		return PhotonServer.Spawn(prefabName, position, rotation, player, player.ID, data);
+		return PhotonServer.Spawn(prefabName, position, rotation, player.ID);
 	}
 
 	public static GameObject InstantiateSceneObject(string prefabName, Vector3 position, Quaternion rotation, int group, object[] data) {
@@ -192,7 +141,7 @@ public static class PhotonNetwork {
 			Debug.LogError("PhotonNetwork.InstantiateSceneObject needs the master client: " + prefabName);
 			return null;
 		}
-		return PhotonServer.Spawn(prefabName, position, rotation, player, 0, data);
+		return PhotonServer.Spawn(prefabName, position, rotation, 0);
 	}
 
 	public static void Destroy(GameObject targetGo) {

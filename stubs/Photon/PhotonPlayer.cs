@@ -1,22 +1,14 @@
 // Stands in for the PUN client / game server (not rebuilt): a single-client stand-in in this process.
-using ExitGames.Client.Photon;
-
 public class PhotonPlayer {
 	public string name;
 	public readonly bool isLocal;
-	public Hashtable customProperties = new Hashtable();
 
 	public int ID { get; internal set; }
-	public bool isMasterClient { get { return PhotonNetwork.masterClient == this; } }
 
 	public PhotonPlayer(bool isLocal, int actorID, string name) {
 		this.isLocal = isLocal;
 		ID = actorID;
 		this.name = name;
-	}
-
-	public void SetCustomProperties(Hashtable propertiesToSet) {
-		customProperties.Merge(propertiesToSet);
 	}
 
 	public static PhotonPlayer Find(int ID) {

@@ -23,36 +23,27 @@ public static class PhotonServer {
 			room.players.Add(new PhotonPlayer(false, ++room.lastActor, i == 1 ? creator : "Player" + i));
 		}
 		rooms.Add(room);
-		if (PhotonNetwork.insideLobby) {
-			Send("OnReceivedRoomListUpdate");
-		}
 	}
 
 	public static PhotonPlayer SeatPlayer(string name) {
 		Room room = PhotonNetwork.room;
 		PhotonPlayer player = new PhotonPlayer(false, ++room.lastActor, name);
 		room.players.Add(player);
-		Send("OnPhotonPlayerConnected", player);
 		return player;
 	}
 
 	public static void RemovePlayer(PhotonPlayer player) {
-		Room room = PhotonNetwork.room;
-		PhotonPlayer master = room.master;
-		room.players.Remove(player);
+		PhotonNetwork.room.players.Remove(player);
 		foreach (PhotonView view in new List<PhotonView>(PhotonView.views.Values)) {
 			if (view != null && view.ownerId == player.ID) {
 				UnityEngine.Object.Destroy(view.gameObject);
 			}
 		}
 		Send("OnPhotonPlayerDisconnected", player);
-		if (master == player) {
-			Send("OnMasterClientSwitched", room.master);
-		}
 	}
 
 	public static GameObject InstantiateFor(PhotonPlayer owner, string prefabName, Vector3 pos, Quaternion rot) {
-		return Spawn(prefabName, pos, rot, owner, owner.ID, null);
+		return Spawn(prefabName, pos, rot, owner.ID);
 	}
 
 	public static void RegisterPrefab(string name, GameObject prefab) {
@@ -75,9 +66,8 @@ public static class PhotonServer {
 
 	// What the owner's OnPhotonSerializeView wrote reaches this client's copy of the view.
 	public static void Stream(PhotonView view, object[] written) {
-		PhotonMessageInfo info = new PhotonMessageInfo { sender = view.owner, photonView = view };
 		foreach (MonoBehaviour mb in view.GetComponents<MonoBehaviour>()) {
-			Call(mb, "OnPhotonSerializeView", false, new object[] { new PhotonStream(false, written), info }, null);
+			Call(mb, "OnPhotonSerializeView", false, new PhotonStream(false, written), new PhotonMessageInfo());
 		}
 	}
 
@@ -103,14 +93,11 @@ public static class PhotonServer {
 			if (connectTimer <= 0.0001f) {
 				PhotonNetwork.state = ConnectionState.Connected;
 				PhotonNetwork.insideLobby = true;
-				Send("OnConnectedToMaster");
-				Send("OnJoinedLobby");
-				Send("OnReceivedRoomListUpdate");
 			}
 		}
 	}
 
-	internal static GameObject Spawn(string prefabName, Vector3 pos, Quaternion rot, PhotonPlayer sender, int ownerId, object[] data) {
+	internal static GameObject Spawn(string prefabName, Vector3 pos, Quaternion rot, int ownerId) {
 		GameObject go = (GameObject)UnityEngine.Object.Instantiate(prefabs[prefabName], pos, rot);
 		foreach (PhotonView view in go.GetComponentsInChildren<PhotonView>(true)) {
 			view.ownerId = ownerId;
@@ -118,11 +105,6 @@ public static class PhotonServer {
 			while (PhotonView.Find(++id) != null) {
 			}
 			view.viewID = id;
-			view.instantiationData = data;
-		}
-		PhotonMessageInfo info = new PhotonMessageInfo { sender = sender, photonView = go.GetComponent<PhotonView>() };
-		foreach (MonoBehaviour mb in go.GetComponents<MonoBehaviour>()) {
-			Call(mb, "OnPhotonInstantiate", false, new object[] { info }, null);
 		}
 		return go;
 	}
@@ -131,34 +113,22 @@ public static class PhotonServer {
 	internal static void Send(string method, params object[] args) {
 		foreach (MonoBehaviour mb in UnityEngine.Object.FindObjectsOfType<MonoBehaviour>()) {
 			if (mb != null && mb.gameObject.activeInHierarchy) {
-				Call(mb, method, false, args, null);
+				Call(mb, method, false, args);
 			}
 		}
 	}
 
-	// Calls the named method (any visibility) when its parameters fit args, args plus a trailing
-	// PhotonMessageInfo, or nothing; an exception is logged, as the engine does.
-	internal static void Call(MonoBehaviour mb, string method, bool rpc, object[] args, PhotonMessageInfo info) {
+	// Calls the named method (any visibility) when its parameters fit args or nothing; an exception
+	// is logged, as the engine does.
+	internal static void Call(MonoBehaviour mb, string method, bool rpc, params object[] args) {
 		for (Type t = mb.GetType(); t != null; t = t.BaseType) {
 			foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
-				if (m.Name != method || (rpc && !m.IsDefined(typeof(RPCAttribute), true))) {
-					continue;
-				}
-				ParameterInfo[] ps = m.GetParameters();
-				object[] a = null;
-				if (ps.Length == args.Length) {
-					a = args;
-				} else if (ps.Length == args.Length + 1 && ps[args.Length].ParameterType == typeof(PhotonMessageInfo)) {
-					a = new object[ps.Length];
-					args.CopyTo(a, 0);
-					a[args.Length] = info;
-				} else if (ps.Length == 0) {
-					a = new object[0];
-				} else {
+				int n = m.GetParameters().Length;
+				if (m.Name != method || (rpc && !m.IsDefined(typeof(RPCAttribute), true)) || (n != args.Length && n != 0)) {
 					continue;
 				}
 				try {
-					if (m.Invoke(mb, BindingFlags.DoNotWrapExceptions, null, a, null) is IEnumerator routine) {
+					if (m.Invoke(mb, BindingFlags.DoNotWrapExceptions, null, n == 0 ? null : args, null) is IEnumerator routine) {
 						mb.StartCoroutine(routine);
 					}
 				} catch (Exception e) {

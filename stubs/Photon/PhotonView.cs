@@ -8,7 +8,6 @@ public class PhotonView : MonoBehaviour {
 
 	private int mViewID;
 	public int ownerId;
-	public object[] instantiationData;
 
 	public int viewID {
 		get { return mViewID; }
@@ -31,16 +30,8 @@ public class PhotonView : MonoBehaviour {
 		return views.TryGetValue(viewID, out view) && view != null ? view : null;
 	}
 
-	public static PhotonView Get(Component component) {
-		return component.GetComponent<PhotonView>();
-	}
-
-	public static PhotonView Get(GameObject gameObj) {
-		return gameObj.GetComponent<PhotonView>();
-	}
-
 	public void RPC(string methodName, PhotonTargets target, params object[] parameters) {
-		if (target == PhotonTargets.Others || target == PhotonTargets.OthersBuffered || (target == PhotonTargets.MasterClient && !PhotonNetwork.isMasterClient)) {
+		if (target == PhotonTargets.MasterClient && !PhotonNetwork.isMasterClient) {
 			PhotonServer.rpcLog.Add(methodName + "->" + target);
 		} else {
 			Run(methodName, parameters);
@@ -59,9 +50,8 @@ public class PhotonView : MonoBehaviour {
 	}
 
 	void Run(string methodName, object[] parameters) {
-		PhotonMessageInfo info = new PhotonMessageInfo { sender = PhotonNetwork.player, photonView = this };
 		foreach (MonoBehaviour mb in GetComponents<MonoBehaviour>()) {
-			PhotonServer.Call(mb, methodName, true, parameters ?? new object[0], info);
+			PhotonServer.Call(mb, methodName, true, parameters ?? new object[0]);
 		}
 	}
 }

@@ -36,8 +36,4 @@ public class Room : RoomInfo {
 			return first;
 		}
 	}
-
-	public void SetCustomProperties(Hashtable propertiesToSet) {
-		customProperties.Merge(propertiesToSet);
-	}
 }

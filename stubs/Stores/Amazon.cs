@@ -1,7 +1,6 @@
 // Stand-in for the Amazon In-App Purchasing plug-in (com.amazon.device.iap.cpt). There is no
 // Amazon store on this machine: user and product data are never answered, and a purchase is
-// answered on the next frame with Status "FAILED" unless a test answers it first with
-// AnswerPurchase(status), e.g. "SUCCESSFUL".
+// answered on the next frame with Status "FAILED".
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -91,13 +90,8 @@ namespace com.amazon.device.iap.cpt
 
 		void Decline()
 		{
-			AnswerPurchase("FAILED");
-		}
-
-		public void AnswerPurchase(string status)
-		{
 			Host.onFrame -= Decline;
-			PurchaseResponse r = new PurchaseResponse { Status = status, PurchaseReceipt = new PurchaseReceipt { Sku = pending } };
+			PurchaseResponse r = new PurchaseResponse { Status = "FAILED", PurchaseReceipt = new PurchaseReceipt { Sku = pending } };
 			pending = null;
 			purchaseListeners?.Invoke(r);
 		}

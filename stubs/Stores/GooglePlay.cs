@@ -17,7 +17,7 @@ public class SA_Singleton<T> where T : class, new()
 	}
 }
 
-public enum GooglePurchaseState { Purchased, Cancelled, Refunded }
+public enum GooglePurchaseState { Purchased, Cancelled }
 
 public class GooglePurchaseTemplate
 {

@@ -16,14 +16,8 @@ namespace UnionAssets.FLE
 	}
 }
 
-public class ISN_Singleton<T> where T : class, new()
+public class ISN_Singleton<T> : SA_Singleton<T> where T : class, new()
 {
-	static T _instance;
-
-	public static T instance
-	{
-		get { return _instance ??= new T(); }
-	}
 }
 
 public class ISN_Error
@@ -136,12 +130,11 @@ public enum IOSDialogResult { RATED, REMIND, DECLINED }
 public class IOSRateUsPopUp
 {
 	public static IOSRateUsPopUp current;
-	public string title, message;
 	public event Action<IOSDialogResult> OnComplete;
 
 	public static IOSRateUsPopUp Create(string title, string message)
 	{
-		return current = new IOSRateUsPopUp { title = title, message = message };
+		return current = new IOSRateUsPopUp();
 	}
 
 	public void Answer(IOSDialogResult result)

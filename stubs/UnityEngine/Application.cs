@@ -5,12 +5,8 @@ namespace UnityEngine;
 
 public static class Application
 {
-	public static string loadedLevelName => Host.loadedLevelName;
 	public static void LoadLevel(string name) => Host.pendingLevel = name;
 	public static void OpenURL(string url) => Console.WriteLine("[URL] " + url);
 }
 
-public class UnityException : Exception
-{
-	public UnityException(string message) : base(message) { }
-}
+public class UnityException : Exception { }

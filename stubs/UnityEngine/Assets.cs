@@ -27,7 +27,6 @@ public static class Resources
 	static readonly Dictionary<string, Object> cache = new Dictionary<string, Object>();
 
 	public static T Load<T>(string path) where T : Object => Load(path, typeof(T)) as T;
-	public static Object Load(string path) => Load(path, typeof(Object));
 	public static Object Load(string path, Type type)
 	{
 		string key = type.Name + ":" + path, f = Path.Combine(AppContext.BaseDirectory, "Resources", path);

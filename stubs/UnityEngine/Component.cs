@@ -1,5 +1,4 @@
 // Stands in for the engine's Component and Behaviour (not rebuilt).
-using System;
 
 namespace UnityEngine;
 
@@ -14,14 +13,10 @@ public class Component : Object
 	public string tag { get => go.tag; set => go.tag = value; }
 	public bool CompareTag(string t) => go.CompareTag(t);
 
-	public Component GetComponent(Type type) => go.GetComponent(type);
 	public T GetComponent<T>() => go.GetComponent<T>();
 	public T[] GetComponents<T>() => go.GetComponents<T>();
 	public T GetComponentInChildren<T>(bool includeInactive = false) => go.GetComponentInChildren<T>(includeInactive);
 	public T[] GetComponentsInChildren<T>(bool includeInactive = false) => go.GetComponentsInChildren<T>(includeInactive);
-	public void SendMessage(string methodName, SendMessageOptions options) => go.SendMessage(methodName, options);
-	public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) => go.SendMessage(methodName, value, options);
-	public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) => go.BroadcastMessage(methodName, value, options);
 }
 
 public class Behaviour : Component

@@ -20,7 +20,6 @@ public sealed class Coroutine : YieldInstruction
 	internal static readonly List<Coroutine> all = new List<Coroutine>();
 	internal MonoBehaviour owner;
 	internal string name;
-	internal IEnumerator root;
 	readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
 	object wait;
 	double until;
@@ -34,7 +33,7 @@ public sealed class Coroutine : YieldInstruction
 			Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
 			return null;
 		}
-		var c = new Coroutine { owner = owner, name = name, root = routine };
+		var c = new Coroutine { owner = owner, name = name };
 		c.stack.Push(routine);
 		all.Add(c);
 		c.Step();
@@ -56,7 +55,7 @@ public sealed class Coroutine : YieldInstruction
 	static bool Ready(Coroutine c) => c.wait switch
 	{
 		WaitForSeconds _ => Host.time + 1e-6 >= c.until,
-		WWW w => w.isDone,
+		WWW w => w.done,
 		Coroutine o => o.done,
 		_ => true
 	};
@@ -87,10 +86,9 @@ public sealed class Coroutine : YieldInstruction
 public class WWW
 {
 	static readonly HttpClient http = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
-	volatile bool done;
+	internal volatile bool done;
 	public string text = "";
 	public string error;
-	public bool isDone => done;
 
 	public WWW(string url) { Get(url); }
 

@@ -1,5 +1,4 @@
-// Stands in for the engine's UnityEngine.EventSystems (not rebuilt): EventTrigger entries that the host
-// fires with Execute.
+// Stands in for the engine's UnityEngine.EventSystems (not rebuilt): EventTrigger only holds its entries.
 using System.Collections.Generic;
 using UnityEngine.Events;
 
@@ -9,21 +8,16 @@ public class UIBehaviour : MonoBehaviour { }
 
 public class BaseEventData { }
 
-public enum EventTriggerType { PointerEnter, PointerExit, PointerDown, PointerUp, PointerClick, Drag, Drop, Scroll, UpdateSelected, Select, Deselect, Move, InitializePotentialDrag, BeginDrag, EndDrag, Submit, Cancel }
+public enum EventTriggerType { }
 
 public class EventTrigger : MonoBehaviour
 {
 	public class TriggerEvent : UnityEvent<BaseEventData> { }
 	public class Entry
 	{
-		public EventTriggerType eventID = EventTriggerType.PointerClick;
-		public TriggerEvent callback = new TriggerEvent();
+		public EventTriggerType eventID;
+		public TriggerEvent callback;
 	}
 
-	public List<Entry> triggers = new List<Entry>();
-
-	public void Execute(EventTriggerType id, BaseEventData eventData = null)
-	{
-		foreach (var e in triggers.ToArray()) if (e.eventID == id) e.callback.Invoke(eventData ?? new BaseEventData());
-	}
+	public List<Entry> triggers;
 }

@@ -43,7 +43,6 @@ public abstract class UnityEventBase
 public class UnityEvent : UnityEventBase
 {
 	public void AddListener(UnityAction call) => calls.Add(call);
-	public void RemoveListener(UnityAction call) => calls.Remove(call);
 	public void Invoke()
 	{
 		InvokePersistent(null);
@@ -54,7 +53,6 @@ public class UnityEvent : UnityEventBase
 public class UnityEvent<T0> : UnityEventBase
 {
 	public void AddListener(UnityAction<T0> call) => calls.Add(call);
-	public void RemoveListener(UnityAction<T0> call) => calls.Remove(call);
 	public void Invoke(T0 arg0)
 	{
 		InvokePersistent(arg0);

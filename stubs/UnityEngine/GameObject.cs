@@ -13,7 +13,6 @@ public sealed class GameObject : Object
 	public string tag = "Untagged";
 	public int layer;
 
-	public GameObject() : this("New Game Object") { }
 	public GameObject(string name, params Type[] types)
 	{
 		this.name = name;
@@ -62,12 +61,6 @@ public sealed class GameObject : Object
 	{
 		if (!Host.Send(this, methodName, value) && options == SendMessageOptions.RequireReceiver)
 			Debug.LogError("SendMessage " + methodName + " has no receiver!");
-	}
-	public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-	{
-		bool any = false;
-		foreach (var g in GetComponentsInChildren<Transform>()) any |= Host.Send(g.gameObject, methodName, value);
-		if (!any && options == SendMessageOptions.RequireReceiver) Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
 	}
 
 	public static GameObject Find(string name)

@@ -51,7 +51,6 @@ public static class Host
 		Each(objs, "FixedUpdate");
 		Each(objs, "Update");
 		Coroutine.Tick();
-		Each(objs, "LateUpdate");
 		if (onFrame != null)
 			foreach (Action a in onFrame.GetInvocationList())
 				try { a(); } catch (Exception e) { Debug.LogException(e); }
@@ -97,7 +96,7 @@ public static class Host
 		foreach (var g in objs) foreach (var m in Behaviours(g)) if (m.started) Call(m, message);
 	}
 
-	// Awake when first active, OnEnable/OnDisable as active-and-enabled changes, coroutines stop on deactivation.
+	// Awake when first active, OnDisable when active-and-enabled ends, coroutines stop on deactivation.
 	internal static void Sync(GameObject g)
 	{
 		if (building > 0 || g.state != 0) return;
@@ -116,7 +115,7 @@ public static class Host
 			act = c.go.activeInHierarchy;
 		}
 		bool on = act && (c is not Behaviour b || b.enabled);
-		if (on != c.on) { c.on = on; Call(c, on ? "OnEnable" : "OnDisable"); }
+		if (on != c.on) { c.on = on; if (!on) Call(c, "OnDisable"); }
 		if (!act && c is MonoBehaviour m) m.StopAllCoroutines();
 	}
 

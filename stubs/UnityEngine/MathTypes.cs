@@ -8,12 +8,8 @@ public struct Vector2
 {
 	public float x, y;
 	public Vector2(float x, float y) { this.x = x; this.y = y; }
-	public static Vector2 zero => new Vector2(0f, 0f);
 	public static Vector2 operator +(Vector2 a, Vector2 b) => new Vector2(a.x + b.x, a.y + b.y);
-	public static Vector2 operator -(Vector2 a, Vector2 b) => new Vector2(a.x - b.x, a.y - b.y);
 	public static Vector2 operator *(Vector2 a, float d) => new Vector2(a.x * d, a.y * d);
-	public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0f);
-	public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
 	public override string ToString() => $"({x:F1}, {y:F1})";
 }
 
@@ -21,16 +17,12 @@ public struct Vector3
 {
 	public float x, y, z;
 	public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
-	public Vector3(float x, float y) : this(x, y, 0f) { }
 
 	public static Vector3 zero => new Vector3(0f, 0f, 0f);
 	public static Vector3 one => new Vector3(1f, 1f, 1f);
 	public static Vector3 up => new Vector3(0f, 1f, 0f);
-	public static Vector3 down => new Vector3(0f, -1f, 0f);
 	public static Vector3 forward => new Vector3(0f, 0f, 1f);
-	public static Vector3 back => new Vector3(0f, 0f, -1f);
 	public static Vector3 right => new Vector3(1f, 0f, 0f);
-	public static Vector3 left => new Vector3(-1f, 0f, 0f);
 
 	public float sqrMagnitude => x * x + y * y + z * z;
 	public float magnitude => MathF.Sqrt(sqrMagnitude);
@@ -38,7 +30,6 @@ public struct Vector3
 
 	public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
 	public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
-	public static Vector3 operator -(Vector3 a) => new Vector3(-a.x, -a.y, -a.z);
 	public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
 	public static Vector3 operator *(float d, Vector3 a) => a * d;
 	public static Vector3 operator /(Vector3 a, float d) => new Vector3(a.x / d, a.y / d, a.z / d);
@@ -48,11 +39,8 @@ public struct Vector3
 	public override int GetHashCode() => HashCode.Combine(x, y, z);
 	public override string ToString() => $"({x:F1}, {y:F1}, {z:F1})";
 
-	public static float Dot(Vector3 a, Vector3 b) => a.x * b.x + a.y * b.y + a.z * b.z;
 	public static Vector3 Cross(Vector3 a, Vector3 b) => new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
 	public static Vector3 Scale(Vector3 a, Vector3 b) => new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
-	public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
-	public static Vector3 Lerp(Vector3 a, Vector3 b, float t) => a + (b - a) * Mathf.Clamp01(t);
 }
 
 public struct Quaternion
@@ -61,11 +49,10 @@ public struct Quaternion
 	public Quaternion(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
 	public static Quaternion identity => new Quaternion(0f, 0f, 0f, 1f);
 
-	public static Quaternion Euler(Vector3 e) => Euler(e.x, e.y, e.z);
-	public static Quaternion Euler(float x, float y, float z)
+	public static Quaternion Euler(Vector3 e)
 	{
 		float d = MathF.PI / 360f;
-		return new Quaternion(0f, MathF.Sin(y * d), 0f, MathF.Cos(y * d)) * new Quaternion(MathF.Sin(x * d), 0f, 0f, MathF.Cos(x * d)) * new Quaternion(0f, 0f, MathF.Sin(z * d), MathF.Cos(z * d));
+		return new Quaternion(0f, MathF.Sin(e.y * d), 0f, MathF.Cos(e.y * d)) * new Quaternion(MathF.Sin(e.x * d), 0f, 0f, MathF.Cos(e.x * d)) * new Quaternion(0f, 0f, MathF.Sin(e.z * d), MathF.Cos(e.z * d));
 	}
 	public static Quaternion Inverse(Quaternion q) => new Quaternion(-q.x, -q.y, -q.z, q.w);
 
@@ -99,7 +86,6 @@ public struct Color
 	public float r, g, b, a;
 	public Color(float r, float g, float b, float a = 1f) { this.r = r; this.g = g; this.b = b; this.a = a; }
 	public static Color white => new Color(1f, 1f, 1f);
-	public static Color black => new Color(0f, 0f, 0f);
 	public static Color red => new Color(1f, 0f, 0f);
 	public static Color gray => new Color(0.5f, 0.5f, 0.5f);
 	public static bool operator ==(Color x, Color y) => x.r == y.r && x.g == y.g && x.b == y.b && x.a == y.a;
@@ -111,18 +97,13 @@ public struct Color
 
 public static class Mathf
 {
-	public const float PI = MathF.PI;
 	public static float Sin(float f) => MathF.Sin(f);
-	public static float Abs(float f) => MathF.Abs(f);
 	public static int Abs(int i) => Math.Abs(i);
-	public static float Clamp01(float f) => f < 0f ? 0f : f > 1f ? 1f : f;
-	public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
 }
 
 public static class Random
 {
 	static System.Random r = new System.Random();
 	public static int Range(int min, int max) => max <= min ? min : r.Next(min, max);
-	public static float Range(float min, float max) => min + (float)r.NextDouble() * (max - min);
 	public static void InitState(int seed) => r = new System.Random(seed);
 }

@@ -15,11 +15,8 @@ public class MonoBehaviour : Behaviour
 		return Coroutine.Start(this, (IEnumerator)m.Invoke(this, m.GetParameters().Length == 0 ? null : new[] { value }), methodName);
 	}
 	public void StopCoroutine(string methodName) => Coroutine.Stop(this, c => c.name == methodName);
-	public void StopCoroutine(IEnumerator routine) => Coroutine.Stop(this, c => c.root == routine);
-	public void StopCoroutine(Coroutine routine) => Coroutine.Stop(this, c => c == routine);
 	public void StopAllCoroutines() => Coroutine.Stop(this, c => true);
 	public static void print(object message) => Debug.Log(message);
 }
 
 public class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
-public class RPCAttribute : Attribute { }

@@ -16,7 +16,6 @@ public class Object
 	string m_Name = "";
 
 	public virtual string name { get => m_Name; set => m_Name = value; }
-	public int GetInstanceID() => id;
 	public override string ToString() => name + " (" + GetType().FullName + ")";
 
 	static bool Alive(Object o) => !ReferenceEquals(o, null) && o.state < 2;
@@ -26,8 +25,6 @@ public class Object
 	public override bool Equals(object o) => base.Equals(o);
 	public override int GetHashCode() => base.GetHashCode();
 
-	public static Object Instantiate(Object original) => Clone(original, null, null);
-	public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Clone(original, position, rotation);
 	public static T Instantiate<T>(T original) where T : Object => (T)Clone(original, null, null);
 	public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Clone(original, position, rotation);
 
@@ -41,25 +38,22 @@ public class Object
 		t.gameObject.keep = true;
 	}
 
-	public static Object[] FindObjectsOfType(Type type)
+	public static T[] FindObjectsOfType<T>() where T : Object
 	{
-		var l = new List<Object>();
+		var l = new List<T>();
 		foreach (var g in Host.live)
 			if (g.activeInHierarchy)
-				foreach (var c in g.components) if (type.IsInstanceOfType(c)) l.Add(c);
+				foreach (var c in g.components) if (c is T t) l.Add(t);
 		return l.ToArray();
 	}
-	public static T[] FindObjectsOfType<T>() where T : Object => Array.ConvertAll(FindObjectsOfType(typeof(T)), o => (T)o);
-	public static Object FindObjectOfType(Type type) { var a = FindObjectsOfType(type); return a.Length > 0 ? a[0] : null; }
-	public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
+	public static T FindObjectOfType<T>() where T : Object { var a = FindObjectsOfType<T>(); return a.Length > 0 ? a[0] : null; }
 
 	#region cloning
 	internal Object Copy() { var o = (Object)MemberwiseClone(); o.id = ++nextId; return o; }
 
 	static Object Clone(Object original, Vector3? position, Quaternion? rotation)
 	{
-		var root = original as GameObject ?? (original as Component)?.gameObject;
-		if (root == null) { var a = original.Copy(); a.name = original.name + "(Clone)"; return a; }
+		var root = (GameObject)original;
 		var map = new Dictionary<Object, Object>();
 		var copy = CopyTree(root, null, map);
 		copy.name = root.name + "(Clone)";
@@ -67,7 +61,7 @@ public class Object
 		if (position != null) copy.transform.position = position.Value;
 		if (rotation != null) copy.transform.rotation = rotation.Value;
 		Host.Sync(copy);
-		return map[original];
+		return copy;
 	}
 
 	static GameObject CopyTree(GameObject g, Transform parent, Dictionary<Object, Object> map)

@@ -2,8 +2,7 @@
 // CharacterController moves its transform, a Rigidbody holds what is set, triggers come from Host.
 namespace UnityEngine;
 
-public enum CollisionDetectionMode { Discrete, Continuous, ContinuousDynamic }
-public enum CollisionFlags { None = 0, Sides = 1, Above = 2, Below = 4 }
+public enum CollisionDetectionMode { Discrete, Continuous }
 
 public struct RaycastHit { }
 
@@ -30,12 +29,7 @@ public class CharacterController : Collider
 {
 	public float radius = 0.5f, height = 2f;
 	public Vector3 center;
-	public bool isGrounded;
-	public CollisionFlags Move(Vector3 motion)
-	{
-		transform.position += motion;
-		return CollisionFlags.None;
-	}
+	public void Move(Vector3 motion) => transform.position += motion;
 }
 
 public class Rigidbody : Component

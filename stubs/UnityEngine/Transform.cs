@@ -53,8 +53,6 @@ public class Transform : Component
 	public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
 	public Vector3 lossyScale => m_Parent == null ? localScale : Vector3.Scale(m_Parent.lossyScale, localScale);
 	public Vector3 forward => rotation * Vector3.forward;
-	public Vector3 right => rotation * Vector3.right;
-	public Vector3 up => rotation * Vector3.up;
 
 	public Vector3 TransformDirection(Vector3 direction) => rotation * direction;
 	public Vector3 TransformPoint(Vector3 p)

@@ -56,7 +56,7 @@ public class Toggle : Selectable
 		{
 			if (m_IsOn == value) return;
 			m_IsOn = value;
-			if (m_Group != null && isActiveAndEnabled && (m_IsOn || !m_Group.AnyTogglesOn() && !m_Group.allowSwitchOff))
+			if (m_Group != null && isActiveAndEnabled && (m_IsOn || !m_Group.AnyTogglesOn()))
 			{
 				m_IsOn = true;
 				m_Group.NotifyToggleOn(this);
@@ -70,8 +70,6 @@ public class Toggle : Selectable
 
 public class ToggleGroup : UIBehaviour
 {
-	public bool allowSwitchOff;
-
 	List<Toggle> Members() => new List<Toggle>(Object.FindObjectsOfType<Toggle>()).FindAll(t => t.group == this && t.isActiveAndEnabled);
 	internal void NotifyToggleOn(Toggle toggle) { foreach (var t in Members()) if (t != toggle) t.isOn = false; }
 	public bool AnyTogglesOn() => Members().Exists(t => t.isOn);
@@ -80,9 +78,7 @@ public class ToggleGroup : UIBehaviour
 public class InputField : Selectable
 {
 	public class OnChangeEvent : UnityEvent<string> { }
-	public class SubmitEvent : UnityEvent<string> { }
 	public OnChangeEvent onValueChanged = new OnChangeEvent();
-	public SubmitEvent onEndEdit = new SubmitEvent();
 	string m_Text = "";
 	public string text { get => m_Text; set { value ??= ""; if (m_Text == value) return; m_Text = value; onValueChanged.Invoke(value); } }
 }
