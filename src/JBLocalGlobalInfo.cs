@@ -132,6 +132,7 @@ public class JBLocalGlobalInfo : MonoBehaviour {
 			spyNameForVote = string.Empty;
 			robberPlayerlist.Clear();
 			robberNamelist.Clear();
+			IsAsignRoleSuceess = true;
 			if (networkPlayerList.Count > 0 && networkGlobalInfo != null) {
 				if (networkPlayerList.Count == 1 && networkGlobalInfo.isPlaying) {
 					JBRoomLogic.mInstance.GameOverOnlyOnePlayerWin();
@@ -165,7 +166,7 @@ public class JBLocalGlobalInfo : MonoBehaviour {
 						break;
 					default:
 						// An unassigned team is counted as a robber and turns off the leave checks
-						// for good, because nothing here sets the flag back to true.
+						// for this pass.
 						IsAsignRoleSuceess = false;
 						robberNum++;
 						robberPlayerlist.Add(networkPlayerList[i]);

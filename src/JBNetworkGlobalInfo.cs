@@ -191,7 +191,8 @@ public class JBNetworkGlobalInfo : Photon.MonoBehaviour {
 		}
 		
 		// Only a decided vote counts. The "^1" suffix marks the second decided result onward. The
-		// tally is never cleared here, so votes carry over into the next vote.
+		// tally is cleared, so the next vote starts from nothing.
+		statVotesDic.Clear();
 		if (maxVoteName != string.Empty) {
 			voteTimes++;
 		}

@@ -237,8 +237,8 @@ public class UIVoteManager : MonoBehaviour
 			}
 			else
 			{
-				// Fill falls 0.1 per second, so it reaches 0 at 10 s, before the 15 s timeout.
-				progressImage.fillAmount = 1f - deltaTime*0.1f;
+				// The fill drains from 1 to 0 over the 15 s timeout.
+				progressImage.fillAmount = 1f - deltaTime/seekTimeCycle;
 			}
 		}
 	}
@@ -256,8 +256,8 @@ public class UIVoteManager : MonoBehaviour
 			}
 			else
 			{
-				// Fill falls 0.05 per second, so it reaches 0.25 at the 15 s timeout.
-				progressImage2.fillAmount = 1f - deltaTime2*0.05f;
+				// The fill drains from 1 to 0 over the 15 s timeout.
+				progressImage2.fillAmount = 1f - deltaTime2/voteProcessTimeCycle;
 			}
 		}
 	}
@@ -270,8 +270,9 @@ public class UIVoteManager : MonoBehaviour
 		progressEnable2 = true;
 		
 
-		// This is the same list object, not a copy; SubmitBtnPressed indexes it with curIndex.
-		nameList = JBLocalGlobalInfo.mInstance.robberNamelist;
+		// A copy taken now, without the voter's own name; SubmitBtnPressed indexes it with curIndex.
+		nameList = new List<string>(JBLocalGlobalInfo.mInstance.robberNamelist);
+		nameList.Remove(JBRoomLogic.mInstance.localCharacter.playerAttributes.name);
 
 		voteSelectNode.SetActive(true);
 		// The first toggle starts selected. curIndex only changes through VoteToggleValueChanged.

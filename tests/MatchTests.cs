@@ -8,8 +8,9 @@ using Team = PunTeams.Team;
 // which plays their clients' part (their role comes back through their characters' streams).
 public class MatchTests
 {
-	// Seeds of the engine's Random, taken just before the room fills, that give this client the team.
-	static RENetworkCharacter Match(Team team)
+	// Seeds of the engine's Random, taken just before the room fills, that give this client the team;
+	// the players join that many seconds apart.
+	static RENetworkCharacter Match(Team team, float apart = 0)
 	{
 		TestKit.Fresh();
 		Scenes.Register();
@@ -18,6 +19,7 @@ public class MatchTests
 		{
 			if (i == 9) Random.InitState(team == Team.cop ? 14 : team == Team.spy ? 24 : 0);
 			Program.Execute("seat P" + i);
+			Host.Run(apart);
 		}
 		var me = JBRoomLogic.mInstance.localCharacter;
 		Assert.Equal(team, me.playerAttributes.team);
@@ -92,7 +94,7 @@ public class MatchTests
 		Assert.Equal("All the robbers left the room. Game over!", UIGameManager.mInstance.generalTipText.text);
 		Assert.False(JBNetworkGlobalInfo.mInstance.isPlaying);
 
-		Match(Team.robber);
+		Match(Team.robber, 3.5f);
 		PhotonServer.RemovePlayer(Of(Team.cop)[0].photonView.owner);
 		PhotonServer.RemovePlayer(Of(Team.spy)[0].photonView.owner);
 		Host.Run(5f);
@@ -218,18 +220,31 @@ public class MatchTests
 		Assert.Equal(robber + " got the most votes, but he is not the spy!", Tip);
 		Assert.True(vote.voteBtn.gameObject.activeSelf);
 		Assert.False(vote.voteBtn.interactable);
-		// Vote 2: Yes, the chosen name is submitted by itself; the second decided vote locks voting.
+		// Vote 2: nobody answers; each vote starts from an empty tally, and each bar runs out with its time.
+		Host.Run(301f);
+		Click("UIVoteManager/voteBtn");
+		Host.Run(7.5f);
+		Assert.InRange(vote.progressImage.fillAmount, 0.45f, 0.55f);
+		Host.Run(23f);
+		Assert.Equal("Vote failed!", Tip);
+		// Vote 3: Yes; the names shown are a copy without the voter's, taken when the list opens, so
+		// players leaving don't move the choice; the chosen name is submitted by itself and this
+		// second decided vote locks voting.
 		Host.Run(301f);
 		Click("UIVoteManager/voteBtn");
 		Click("UIVoteManager/seekVoteNode/Button(Yes)");
-		var names = JBLocalGlobalInfo.mInstance.robberNamelist;
-		Assert.Equal(9, names.Count);
-		Assert.Equal(names.Take(8), vote.nameText.Select(t => t.text));
-		Click("UIVoteManager/voteSelectNode/Votes/Vote_" + (names.IndexOf(robber) + 1));
-		Host.Run(15.2f);
+		var names = JBLocalGlobalInfo.mInstance.robberNamelist.Where(n => n != me.playerAttributes.name).ToArray();
+		Assert.Equal(names, vote.nameText.Select(t => t.text));
+		var other = names[2];
+		Click("UIVoteManager/voteSelectNode/Votes/Vote_3");
+		foreach (var p in PhotonNetwork.otherPlayers.Where(p => p.name == names[0] || p.name == names[1])) PhotonServer.RemovePlayer(p);
+		Host.Run(7.5f);
+		Assert.InRange(vote.progressImage2.fillAmount, 0.45f, 0.55f);
+		Assert.DoesNotContain(names[1], JBLocalGlobalInfo.mInstance.robberNamelist);
+		Host.Run(7.7f);
 		Assert.False(vote.voteSelectNode.activeSelf);
 		Host.Run(15f);
-		Assert.Equal(robber + " got the most votes, but he is not the spy!", Tip);
+		Assert.Equal(other + " got the most votes, but he is not the spy!", Tip);
 		Assert.False(vote.voteBtn.gameObject.activeSelf);
 		Host.Run(301f);
 		Assert.False(vote.voteBtn.gameObject.activeSelf);
