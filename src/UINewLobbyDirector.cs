@@ -300,8 +300,7 @@ public class UINewLobbyDirector : MonoBehaviour {
 	#endregion
 
 	/// <summary>
-	/// Same rebuild as the timed update, run at once for paging and search. Unlike that path, an
-	/// empty result returns without destroying the existing rows.
+	/// Same rebuild as the timed update, run at once for paging and search.
 	/// </summary>
 	public void UpdateRoomInfoListImmediately () {
 		mTmpRoomInfoList.Clear();
@@ -317,6 +316,10 @@ public class UINewLobbyDirector : MonoBehaviour {
 
 		int tmpRoomNums = mTmpRoomInfoList.Count;
 		if (tmpRoomNums < 1) {
+			foreach (GameObject go in mGoRoomInfoList) {
+				Destroy(go);
+			}
+			mGoRoomInfoList.Clear();
 			return;
 		} else {
 			int count = tmpRoomNums / ROOMNUMPERPAGE;

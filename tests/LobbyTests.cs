@@ -127,6 +127,9 @@ public class LobbyTests
 		Program.Execute("click " + Set + "Button(Search)");
 		Assert.Equal(new[] { "Guest BANK 2/5", "Ann JAIL 1/5 closed" }, Rows(lobby).Select(Row));
 		Assert.Equal("1/1", lobby.mGoRoomPageInfo.text);
+		Program.Execute("type " + Set + "InputField(Search) zzz");
+		Program.Execute("click " + Set + "Button(Search)");
+		Assert.Empty(Rows(lobby));
 		Program.Execute("type " + Set + "InputField(Search) room1");
 		Host.Run(3f);
 		Assert.Equal((59, "Bob ROOM1 1/10", "1/1"), Page());
