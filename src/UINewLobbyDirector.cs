@@ -273,8 +273,7 @@ public class UINewLobbyDirector : MonoBehaviour {
 					script.mGoRoomName.text = mRoomInfoList[i].name;
 					script.mGoPlayerNumInfo.text = mRoomInfoList[i].playerCount+"/"+mRoomInfoList[i].maxPlayers;
 
-					// The joinable marker is shown when the room is closed, not when it is open.
-					if (!mRoomInfoList[i].open) {
+					if (mRoomInfoList[i].open) {
 						script.mGoRoomJoinable.gameObject.SetActive(true);
 					} else {
 						script.mGoRoomJoinable.gameObject.SetActive(false);
@@ -370,7 +369,7 @@ public class UINewLobbyDirector : MonoBehaviour {
 				script.mGoRoomName.text = mRoomInfoList[i].name;
 				script.mGoPlayerNumInfo.text = mRoomInfoList[i].playerCount+"/"+mRoomInfoList[i].maxPlayers;
 
-				if (!mRoomInfoList[i].open) {
+				if (mRoomInfoList[i].open) {
 					script.mGoRoomJoinable.gameObject.SetActive(true);
 				} else {
 					script.mGoRoomJoinable.gameObject.SetActive(false);

@@ -19,7 +19,7 @@ public class LobbyTests
 
 	static UIRoomInfoPrefab[] Rows(UINewLobbyDirector lobby) => lobby.mRoomScrollview.GetComponentsInChildren<UIRoomInfoPrefab>();
 
-	static string Row(UIRoomInfoPrefab r) => r.mGoCreator.text + " " + r.mGoRoomName.text + " " + r.mGoPlayerNumInfo.text + (r.mGoRoomJoinable.gameObject.activeSelf ? " closed" : "");
+	static string Row(UIRoomInfoPrefab r) => r.mGoCreator.text + " " + r.mGoRoomName.text + " " + r.mGoPlayerNumInfo.text + (r.mGoRoomJoinable.gameObject.activeSelf ? "" : " closed");
 
 	static string Dialog(UINewLobbyDirector lobby) => lobby.mGoDialogCanvas.activeSelf ? lobby.mGoDialogCanvas.GetComponentInChildren<Text>().text : "";
 
