@@ -507,9 +507,9 @@ public class UINewLobbyDirector : MonoBehaviour {
 		int totalRegion = typeof(JBServerRegion).GetFields(System.Reflection.BindingFlags.Static
 		                                              |System.Reflection.BindingFlags.Public).Length-2;
 
-		int region = (int)UserdataController.GetDefaultServer();
+		int region = System.Math.Min((int)UserdataController.GetDefaultServer(), totalRegion);
 		region--;
-		// Wraps below 0 to the highest index. An out-of-range saved value also lands there.
+		// Wraps below 0 to the highest index.
 		if (region < 0 || region > totalRegion) {
 			region = totalRegion;          
 		}

@@ -217,7 +217,7 @@ public class LobbyTests
 		var lobby = Lobby();
 		var colors = new Dictionary<string, Color> { ["ASIA"] = ToolClass.ColorWithRgb(238, 173, 14), ["AU"] = ToolClass.ColorWithRgb(0, 205, 0), ["EU"] = ToolClass.ColorWithRgb(30, 144, 225), ["JP"] = ToolClass.ColorWithRgb(255, 20, 147), ["US"] = ToolClass.ColorWithRgb(255, 0, 0) };
 		var seen = new List<string>();
-		foreach (var b in new[] { "Next", "Next", "Next", "Next", "Next", "Next", "Last", "Last" })
+		foreach (var b in new[] { "Last", "Next", "Next", "Last", "Next", "Next", "Next", "Next" })
 		{
 			Program.Execute("click " + Set + "Button(" + b + "Region)");
 			var text = lobby.mGoServerRegion.text;
@@ -225,7 +225,10 @@ public class LobbyTests
 			seen.Add(text + (int)UserdataController.GetDefaultServer());
 			Host.Run(1.1f);
 		}
-		Assert.Equal(new[] { "ASIA0", "AU1", "EU2", "JP3", "US4", "ASIA0", "US4", "JP3" }, seen);
+		Assert.Equal(new[] { "JP3", "US4", "ASIA0", "US4", "ASIA0", "AU1", "EU2", "JP3" }, seen);
+		UserdataController.SetDefaultServer((int)JBServerRegion.DEFAULT);
+		Program.Execute("click " + Set + "Button(NextRegion)");
+		Assert.Equal("ASIA", lobby.mGoServerRegion.text);
 		Assert.DoesNotContain("[Error]", TestKit.Printed);
 	}
 
