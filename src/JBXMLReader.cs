@@ -72,10 +72,8 @@ public class JBXmlReader : MonoBehaviour
 		spyBaseData    = ReadBaseCharacterAuttributes(PunTeams.Team.spy);
 		noneBaseData   = ReadBaseCharacterAuttributes(PunTeams.Team.none);
 		allArmorDic    = ReadArmor();
-		// Both task reads share taskTimeList and ReadTaskList clears it first, so after these two
-		// lines it holds only the robber task times.
 		spyTaskList    = ReadTaskList(xmlDataSpyTask, taskTimeList);
-		robberTaskList = ReadTaskList(xmlDataRobberTask, taskTimeList);
+		robberTaskList = ReadTaskList(xmlDataRobberTask, new List<int>());
 		shopSkinDataList   = ReadShopSkin();
 		ShopGearDataList = ReadShopGear();
 		mysteryItemDataList = ReadMysteryItem();

@@ -44,6 +44,7 @@ public class CoreTests
 		var r = go.AddComponent<JBXmlReader>();
 		foreach (string n in new[] { "CharacterAttributes", "Weapon", "BagItem", "WarehouseItem", "Handbook", "ChestItem", "Armor", "SpyTask", "RobberTask", "Tips", "ShopGear", "ShopSkin", "MysteryItem" })
 			typeof(JBXmlReader).GetField("xmlData" + (n == "MysteryItem" ? "MysteryShopItem" : n)).SetValue(r, Resources.Load<TextAsset>("Data/" + n));
+		r.xmlDataRobberTask = new TextAsset(r.xmlDataRobberTask.text.Replace("time=\"", "time=\"9"));
 		go.SetActive(true);
 
 		Assert.Same(r, JBXmlReader.mInstance);
@@ -58,7 +59,7 @@ public class CoreTests
 		Assert.Equal(r.allBagItemData.Count, r.allBagItemTagList.Count);
 		Assert.Contains("Name Modify Card", r.allWarehouseItemData.Keys);
 		Assert.Equal(r.spyTaskList.Count, r.robberTaskList.Count);
-		Assert.Equal(r.spyTaskList.Count, r.taskTimeList.Count);
+		Assert.Equal(new[] { 120, 150, 180 }, r.taskTimeList);
 		Assert.Contains(r.shopSkinDataList, s => s.name == "Skin_2");
 		Assert.All(r.ShopGearDataList, g => Assert.StartsWith("com.cnrjb2.", g.iapbundleid));
 		Assert.NotEmpty(r.mysteryItemDataList);
