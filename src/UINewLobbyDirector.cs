@@ -273,8 +273,7 @@ public class UINewLobbyDirector : MonoBehaviour {
 					script.mGoRoomName.text = mRoomInfoList[i].name;
 					script.mGoPlayerNumInfo.text = mRoomInfoList[i].playerCount+"/"+mRoomInfoList[i].maxPlayers;
 
-					// The joinable marker is shown when the room is closed, not when it is open.
-					if (!mRoomInfoList[i].open) {
+					if (mRoomInfoList[i].open) {
 						script.mGoRoomJoinable.gameObject.SetActive(true);
 					} else {
 						script.mGoRoomJoinable.gameObject.SetActive(false);
@@ -300,8 +299,7 @@ public class UINewLobbyDirector : MonoBehaviour {
 	#endregion
 
 	/// <summary>
-	/// Same rebuild as the timed update, run at once for paging and search. Unlike that path, an
-	/// empty result returns without destroying the existing rows.
+	/// Same rebuild as the timed update, run at once for paging and search.
 	/// </summary>
 	public void UpdateRoomInfoListImmediately () {
 		mTmpRoomInfoList.Clear();
@@ -317,6 +315,10 @@ public class UINewLobbyDirector : MonoBehaviour {
 
 		int tmpRoomNums = mTmpRoomInfoList.Count;
 		if (tmpRoomNums < 1) {
+			foreach (GameObject go in mGoRoomInfoList) {
+				Destroy(go);
+			}
+			mGoRoomInfoList.Clear();
 			return;
 		} else {
 			int count = tmpRoomNums / ROOMNUMPERPAGE;
@@ -367,7 +369,7 @@ public class UINewLobbyDirector : MonoBehaviour {
 				script.mGoRoomName.text = mRoomInfoList[i].name;
 				script.mGoPlayerNumInfo.text = mRoomInfoList[i].playerCount+"/"+mRoomInfoList[i].maxPlayers;
 
-				if (!mRoomInfoList[i].open) {
+				if (mRoomInfoList[i].open) {
 					script.mGoRoomJoinable.gameObject.SetActive(true);
 				} else {
 					script.mGoRoomJoinable.gameObject.SetActive(false);
@@ -505,9 +507,9 @@ public class UINewLobbyDirector : MonoBehaviour {
 		int totalRegion = typeof(JBServerRegion).GetFields(System.Reflection.BindingFlags.Static
 		                                              |System.Reflection.BindingFlags.Public).Length-2;
 
-		int region = (int)UserdataController.GetDefaultServer();
+		int region = System.Math.Min((int)UserdataController.GetDefaultServer(), totalRegion);
 		region--;
-		// Wraps below 0 to the highest index. An out-of-range saved value also lands there.
+		// Wraps below 0 to the highest index.
 		if (region < 0 || region > totalRegion) {
 			region = totalRegion;          
 		}

@@ -19,7 +19,7 @@ public class LobbyTests
 
 	static UIRoomInfoPrefab[] Rows(UINewLobbyDirector lobby) => lobby.mRoomScrollview.GetComponentsInChildren<UIRoomInfoPrefab>();
 
-	static string Row(UIRoomInfoPrefab r) => r.mGoCreator.text + " " + r.mGoRoomName.text + " " + r.mGoPlayerNumInfo.text + (r.mGoRoomJoinable.gameObject.activeSelf ? " closed" : "");
+	static string Row(UIRoomInfoPrefab r) => r.mGoCreator.text + " " + r.mGoRoomName.text + " " + r.mGoPlayerNumInfo.text + (r.mGoRoomJoinable.gameObject.activeSelf ? "" : " closed");
 
 	static string Dialog(UINewLobbyDirector lobby) => lobby.mGoDialogCanvas.activeSelf ? lobby.mGoDialogCanvas.GetComponentInChildren<Text>().text : "";
 
@@ -127,6 +127,9 @@ public class LobbyTests
 		Program.Execute("click " + Set + "Button(Search)");
 		Assert.Equal(new[] { "Guest BANK 2/5", "Ann JAIL 1/5 closed" }, Rows(lobby).Select(Row));
 		Assert.Equal("1/1", lobby.mGoRoomPageInfo.text);
+		Program.Execute("type " + Set + "InputField(Search) zzz");
+		Program.Execute("click " + Set + "Button(Search)");
+		Assert.Empty(Rows(lobby));
 		Program.Execute("type " + Set + "InputField(Search) room1");
 		Host.Run(3f);
 		Assert.Equal((59, "Bob ROOM1 1/10", "1/1"), Page());
@@ -214,7 +217,7 @@ public class LobbyTests
 		var lobby = Lobby();
 		var colors = new Dictionary<string, Color> { ["ASIA"] = ToolClass.ColorWithRgb(238, 173, 14), ["AU"] = ToolClass.ColorWithRgb(0, 205, 0), ["EU"] = ToolClass.ColorWithRgb(30, 144, 225), ["JP"] = ToolClass.ColorWithRgb(255, 20, 147), ["US"] = ToolClass.ColorWithRgb(255, 0, 0) };
 		var seen = new List<string>();
-		foreach (var b in new[] { "Next", "Next", "Next", "Next", "Next", "Next", "Last", "Last" })
+		foreach (var b in new[] { "Last", "Next", "Next", "Last", "Next", "Next", "Next", "Next" })
 		{
 			Program.Execute("click " + Set + "Button(" + b + "Region)");
 			var text = lobby.mGoServerRegion.text;
@@ -222,7 +225,10 @@ public class LobbyTests
 			seen.Add(text + (int)UserdataController.GetDefaultServer());
 			Host.Run(1.1f);
 		}
-		Assert.Equal(new[] { "ASIA0", "AU1", "EU2", "JP3", "US4", "ASIA0", "US4", "JP3" }, seen);
+		Assert.Equal(new[] { "JP3", "US4", "ASIA0", "US4", "ASIA0", "AU1", "EU2", "JP3" }, seen);
+		UserdataController.SetDefaultServer((int)JBServerRegion.DEFAULT);
+		Program.Execute("click " + Set + "Button(NextRegion)");
+		Assert.Equal("ASIA", lobby.mGoServerRegion.text);
 		Assert.DoesNotContain("[Error]", TestKit.Printed);
 	}
 
