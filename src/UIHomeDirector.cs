@@ -443,6 +443,7 @@ public class UIHomeDirector : MonoBehaviour
 		Tips_generalIF.text = sf;
 		if (!ToolClass.CheckIllegalCharacter (sf) || sf == string.Empty) {
 			Tips_generalInputFieldErrorT.gameObject.SetActive (true);
+			tips_generalInputFieldBtn.enabled = false;
 		} else {
 			Tips_generalInputFieldErrorT.gameObject.SetActive (false);
 			tips_generalInputFieldBtn.enabled = true;

@@ -179,6 +179,13 @@ public class HomeTests
 		Assert.True(home.tips_generalInputFieldObj.activeSelf);
 		Do("click UIHomeDirector/tips_generalInputFieldObj/tips_generalInputFieldBtn");
 		Assert.True(home.Tips_generalInputFieldErrorT.gameObject.activeSelf);
+		// a name the first-play screen refuses is refused here too, and uses no card
+		foreach (var bad in new[] { " Ada", "Cassie" })
+		{
+			Do("type UIHomeDirector/tips_generalInputFieldObj/Tips_generalIF " + bad);
+			Do("click UIHomeDirector/tips_generalInputFieldObj/tips_generalInputFieldBtn");
+			Assert.Equal((true, 1), (home.Tips_generalInputFieldErrorT.gameObject.activeSelf, UserdataController.GetWarehouseItemNum("Name Modify Card")));
+		}
 		Do("type UIHomeDirector/tips_generalInputFieldObj/Tips_generalIF Bob");
 		Assert.False(home.Tips_generalInputFieldErrorT.gameObject.activeSelf);
 		Do("click UIHomeDirector/tips_generalInputFieldObj/tips_generalInputFieldBtn");
