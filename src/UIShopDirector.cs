@@ -202,9 +202,9 @@ public class UIShopDirector : MonoBehaviour
 
     bool CheckGearStatus()
     {
-        // Returns true while the item's enable flag for its tag is unset, meaning it can still be
-        // bought.
-        bool gearStatus = UserdataController.GetShopItemEnableStaus(curGearData.tag);
+        // Returns true while the item's enable flag for its warehouseTag is unset, meaning it can
+        // still be bought.
+        bool gearStatus = UserdataController.GetShopItemEnableStaus(curGearData.warehouseTag);
         if (gearStatus)
         {
             return false;
@@ -584,6 +584,7 @@ public class UIShopDirector : MonoBehaviour
 
     public void OnShopGearBuyBtnPressed()
     {
+        curGearData = curShopGearObj.GetComponent<GearPrefab>().gearData;
         // One-time items whose enable flag is already set are refused before any store request.
         if (!CheckGearStatus())
         {

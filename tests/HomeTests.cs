@@ -141,6 +141,11 @@ public class HomeTests
 		home = UIHomeDirector.mInstance;
 		Do("click Canvas(MainMenu)/Button(Shop)");
 		var play = SA_Singleton<AndroidInAppPurchaseManager>.instance;
+		// the skin's coin offer (unpaid) does not change what Buy buys
+		Choose(JBIAPUtil.coinsx160);
+		foreach (var b in new[] { "Tabs/Toggle(Skin)", "Node(Skin)/Button(Left)", "Node(Skin)/shopSkinBuyNode/Button(Buy)" }) Do("click Canvas(Shop)/" + b);
+		Do("click UIHomeDirector/tips_purchaseTipNodeObj/tips_purchaseBtn");
+		Do("click Canvas(Shop)/Tabs/Toggle(Gear)");
 		foreach (var iap in new[] { JBIAPUtil.coinsx160, JBIAPUtil.gemscombinedpack, JBIAPUtil.weaponmasterrune })
 		{
 			Choose(iap);
@@ -336,6 +341,12 @@ public class HomeTests
 		UserdataController.EnableShopItem("Limited Armor Pack");
 		Choose(JBIAPUtil.limitedarmorpack);
 		Assert.Equal((true, "ACTIVE"), (shop.shopGearUnitActiveObj.activeSelf, shop.unitActiveT.text));
+		// the buy-once flag is read under the warehouseTag the grant writes, whatever the row's tag
+		var armor = Cell(JBIAPUtil.limitedarmorpack).GetComponent<GearPrefab>().gearData;
+		armor.tag = "limitedarmorpack";
+		Do("click Canvas(Shop)/Node(Gear)/Button(Buy)");
+		armor.tag = armor.warehouseTag;
+		Assert.Equal("BUY ONLY ONCE", UIHomeDirector.mInstance.tips_generalIntroT.text);
 		UserdataController.SetWarehouseItemNum("Gem-Lv1", 3);
 		Choose(JBIAPUtil.gemslv1pack);
 		Assert.Equal((true, "3"), (shop.shopGearUnitNumObj.activeSelf, shop.shopGearOwnT.text));
