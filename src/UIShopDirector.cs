@@ -738,11 +738,6 @@ public class UIShopDirector : MonoBehaviour
         // The list is reloaded from the warehouse data.
         curShopBagItemDataList.Clear();
         curShopBagItemDataList = GameDataKit.GetCurWarehouseItemDataList();
-        // With no items, the slots and intro text keep whatever they showed before.
-        if (curShopBagItemDataList.Count == 0)
-        {
-            return;
-        }
         shopBagItemIntroT.text = string.Empty;
         for (int i = 0, n = shopBagItemObjectList.Count; i < n; i++)
         {

@@ -407,6 +407,13 @@ public class HomeTests
 		Assert.Equal("Gem Lv1\nUpgrades a weapon or armor<color=#66CD00>+1\n</color>", shop.shopBagItemIntroT.text);
 		slots[55].btn.Press();
 		Assert.Equal(" - None", shop.shopBagItemIntroT.text);
+		// the last items used up: an empty warehouse shows empty slots
+		UserdataController.SetWarehouseItemNum("Cop Card", 0);
+		UserdataController.SetWarehouseItemNum("Gem-Lv1", 0);
+		slots[0].btn.Press();
+		Do("click Canvas(Shop)/Tabs/Toggle(Gear)");
+		Do("click Canvas(Shop)/Tabs/Toggle(Bag)");
+		Assert.Equal(("", null, ""), (slots[0].numText.text, slots[0].itemData, shop.shopBagItemIntroT.text));
 		NoErrors();
 	}
 
