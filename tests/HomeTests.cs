@@ -332,7 +332,7 @@ public class HomeTests
 		Assert.False(cells[0].shopGear_discountObj.activeSelf);
 		var combined = Cell(JBIAPUtil.gemscombinedpack).GetComponent<GearPrefab>();
 		Assert.True(combined.shopGear_discountObj.activeSelf);
-		Assert.Equal("20%", combined.shopGear_discountT.text);
+		Assert.Equal(("20%", "30%"), (combined.shopGear_discountT.text, Cell(JBIAPUtil.consumablescombinedpack).GetComponent<GearPrefab>().shopGear_discountT.text));
 		Assert.Equal("0", shop.shopGearOwnT.text);
 		Assert.Equal("Cop Card<color=#66CD00>+5\nPlay the cop in your next matches\n</color>", shop.shopGearIntroT.text);
 
