@@ -141,6 +141,11 @@ public class HomeTests
 		home = UIHomeDirector.mInstance;
 		Do("click Canvas(MainMenu)/Button(Shop)");
 		var play = SA_Singleton<AndroidInAppPurchaseManager>.instance;
+		// the skin's coin offer (unpaid) does not change what Buy buys
+		Choose(JBIAPUtil.coinsx160);
+		foreach (var b in new[] { "Tabs/Toggle(Skin)", "Node(Skin)/Button(Left)", "Node(Skin)/shopSkinBuyNode/Button(Buy)" }) Do("click Canvas(Shop)/" + b);
+		Do("click UIHomeDirector/tips_purchaseTipNodeObj/tips_purchaseBtn");
+		Do("click Canvas(Shop)/Tabs/Toggle(Gear)");
 		foreach (var iap in new[] { JBIAPUtil.coinsx160, JBIAPUtil.gemscombinedpack, JBIAPUtil.weaponmasterrune })
 		{
 			Choose(iap);
@@ -179,6 +184,13 @@ public class HomeTests
 		Assert.True(home.tips_generalInputFieldObj.activeSelf);
 		Do("click UIHomeDirector/tips_generalInputFieldObj/tips_generalInputFieldBtn");
 		Assert.True(home.Tips_generalInputFieldErrorT.gameObject.activeSelf);
+		// a name the first-play screen refuses is refused here too, and uses no card
+		foreach (var bad in new[] { " Ada", "Cassie" })
+		{
+			Do("type UIHomeDirector/tips_generalInputFieldObj/Tips_generalIF " + bad);
+			Do("click UIHomeDirector/tips_generalInputFieldObj/tips_generalInputFieldBtn");
+			Assert.Equal((true, 1), (home.Tips_generalInputFieldErrorT.gameObject.activeSelf, UserdataController.GetWarehouseItemNum("Name Modify Card")));
+		}
 		Do("type UIHomeDirector/tips_generalInputFieldObj/Tips_generalIF Bob");
 		Assert.False(home.Tips_generalInputFieldErrorT.gameObject.activeSelf);
 		Do("click UIHomeDirector/tips_generalInputFieldObj/tips_generalInputFieldBtn");
@@ -320,7 +332,7 @@ public class HomeTests
 		Assert.False(cells[0].shopGear_discountObj.activeSelf);
 		var combined = Cell(JBIAPUtil.gemscombinedpack).GetComponent<GearPrefab>();
 		Assert.True(combined.shopGear_discountObj.activeSelf);
-		Assert.Equal("20%", combined.shopGear_discountT.text);
+		Assert.Equal(("20%", "30%"), (combined.shopGear_discountT.text, Cell(JBIAPUtil.consumablescombinedpack).GetComponent<GearPrefab>().shopGear_discountT.text));
 		Assert.Equal("0", shop.shopGearOwnT.text);
 		Assert.Equal("Cop Card<color=#66CD00>+5\nPlay the cop in your next matches\n</color>", shop.shopGearIntroT.text);
 
@@ -329,6 +341,12 @@ public class HomeTests
 		UserdataController.EnableShopItem("Limited Armor Pack");
 		Choose(JBIAPUtil.limitedarmorpack);
 		Assert.Equal((true, "ACTIVE"), (shop.shopGearUnitActiveObj.activeSelf, shop.unitActiveT.text));
+		// the buy-once flag is read under the warehouseTag the grant writes, whatever the row's tag
+		var armor = Cell(JBIAPUtil.limitedarmorpack).GetComponent<GearPrefab>().gearData;
+		armor.tag = "limitedarmorpack";
+		Do("click Canvas(Shop)/Node(Gear)/Button(Buy)");
+		armor.tag = armor.warehouseTag;
+		Assert.Equal("BUY ONLY ONCE", UIHomeDirector.mInstance.tips_generalIntroT.text);
 		UserdataController.SetWarehouseItemNum("Gem-Lv1", 3);
 		Choose(JBIAPUtil.gemslv1pack);
 		Assert.Equal((true, "3"), (shop.shopGearUnitNumObj.activeSelf, shop.shopGearOwnT.text));
@@ -389,6 +407,13 @@ public class HomeTests
 		Assert.Equal("Gem Lv1\nUpgrades a weapon or armor<color=#66CD00>+1\n</color>", shop.shopBagItemIntroT.text);
 		slots[55].btn.Press();
 		Assert.Equal(" - None", shop.shopBagItemIntroT.text);
+		// the last items used up: an empty warehouse shows empty slots
+		UserdataController.SetWarehouseItemNum("Cop Card", 0);
+		UserdataController.SetWarehouseItemNum("Gem-Lv1", 0);
+		slots[0].btn.Press();
+		Do("click Canvas(Shop)/Tabs/Toggle(Gear)");
+		Do("click Canvas(Shop)/Tabs/Toggle(Bag)");
+		Assert.Equal(("", null, ""), (slots[0].numText.text, slots[0].itemData, shop.shopBagItemIntroT.text));
 		NoErrors();
 	}
 
