@@ -315,7 +315,7 @@ public static class Scenes
 		Add<MeshRenderer>("Waterfall", map).gameObject.AddComponent<ScrollUV>();
 		for (int i = 0; i < 3; i++)
 		{
-			var chest = Add<PhotonView>("Chest_" + i, map);
+			var chest = Trigger<PhotonView>("Chest_" + i, map);
 			chest.viewID = 10 + i;
 			var c = chest.gameObject.AddComponent<ChestPrefab>();
 			c.index = i;

@@ -22,6 +22,20 @@ public class ChestPrefab : Photon.MonoBehaviour {
 		data.chestViewIdList[index] = photonView.viewID;
 	}
 
+	/// <summary>
+	/// The local player touching a closed chest opens it for all and looks at its items.
+	/// </summary>
+	void OnTriggerEnter (Collider other) {
+		ChestData data = JBNetworkGlobalInfo.mInstance.chestData;
+		if (other.gameObject == JBRoomLogic.mInstance.localPlayer && !data.chestStatusList[index]) {
+			JBRPC.mInstance.OpenChest(index);
+			ChestInfo info = new ChestInfo();
+			info.index = index;
+			info.infoList = GameDataKit.GetChestItemInfoListByIndex(data, index);
+			UIChestManager.mInstance.RefreshChestNode(info);
+		}
+	}
+
 	public void OpenChest (int chestIndex) {
 		lid.localEulerAngles = new Vector3(lidOpenAngle, 0f, 0f);
 	}

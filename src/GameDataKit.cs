@@ -102,5 +102,10 @@ public static class GameDataKit {
 		typeof(ChestData).GetProperty("chestItemInfoList" + (index + 1)).SetValue(data, list);
 	}
 
+	public static List<ChestItemInfo> GetChestItemInfoListByIndex(ChestData data, int index)
+	{
+		return (List<ChestItemInfo>)typeof(ChestData).GetProperty("chestItemInfoList" + (index + 1)).GetValue(data);
+	}
+
 	#endregion
 }

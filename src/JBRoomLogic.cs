@@ -66,7 +66,32 @@ public class JBRoomLogic : MonoBehaviour {
 				AllocateRole(players[i].GetComponent<RENetworkCharacter>(), team);
 			}
 			JBNetworkGlobalInfo.mInstance.StartToPlay();
+			FillChests();
 		}
+	}
+
+	/// <summary>
+	/// Each row of the chest item table lies in min..max of the chests, permin..permax of it in
+	/// each; the master sends the chests to all.
+	/// </summary>
+	private void FillChests () {
+		ChestData data = JBNetworkGlobalInfo.mInstance.chestData;
+		foreach (ChestItemData item in JBXmlReader.mInstance.ReadChestItem()) {
+			List<int> chests = new List<int>();
+			for (int i = 0; i < data.chestViewIdList.Count; i++) {
+				chests.Add(i);
+			}
+			for (int n = Random.Range(item.min, item.max + 1); n > 0 && chests.Count > 0; n--) {
+				int pick = Random.Range(0, chests.Count);
+				ChestItemInfo info = new ChestItemInfo();
+				info.tag = item.tag;
+				info.name = item.name;
+				info.num = Random.Range(item.perMin, item.perMax + 1);
+				GameDataKit.GetChestItemInfoListByIndex(data, chests[pick]).Add(info);
+				chests.RemoveAt(pick);
+			}
+		}
+		JBRPC.mInstance.SyncChestData(data);
 	}
 
 	private void AllocateRole (RENetworkCharacter character, PunTeams.Team team) {

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
@@ -51,37 +52,49 @@ public class MapTests
 		return a;
 	}
 
-	// Nothing in the game opens a chest (no trigger or caller in the first commit): driven here
-	// through the chest RPCs and the chest panel.
+	// The master fills the chests when the match starts; a touch opens a closed chest for all and
+	// shows its items.
 	[Fact]
 	public void ChestOpensShowsItsItemsAndClosesWithWhatIsLeft()
 	{
-		Room(PunTeams.Team.robber);
-		var synced = new ChestData { chestViewIdList = JBNetworkGlobalInfo.mInstance.chestData.chestViewIdList, chestStatusList = { false, false, false } };
-		synced.chestItemInfoList2 = new List<ChestItemInfo> { new ChestItemInfo { tag = "bread", name = "Bread", num = 2 }, new ChestItemInfo { tag = "key", name = "Key", num = 1 } };
-		JBRPC.mInstance.SyncChestData(synced);
+		TestKit.Fresh();
+		Scenes.Register();
+		Program.Start(Scenes.Room);
+		Random.InitState(1);
+		for (int i = 1; i < 10; i++) Program.Execute("seat P" + i);
 		var data = JBNetworkGlobalInfo.mInstance.chestData;
-		var lid = GameObject.Find("Map/Chest_1").GetComponent<ChestPrefab>().lid;
-		JBRPC.mInstance.OpenChest(1);
-		Assert.Equal((false, true), (data.chestStatusList[0], data.chestStatusList[1]));
+		var chests = new[] { data.chestItemInfoList1, data.chestItemInfoList2, data.chestItemInfoList3 };
+		foreach (var row in JBXmlReader.mInstance.ReadChestItem())
+		{
+			var held = chests.SelectMany(c => c.Where(x => x.tag == row.tag)).ToArray();
+			Assert.InRange(held.Length, row.min, row.max);
+			Assert.Equal(held.Length, chests.Count(c => c.Any(x => x.tag == row.tag)));
+			Assert.All(held, x => Assert.InRange(x.num, row.perMin, row.perMax));
+		}
+		int k = System.Array.IndexOf(chests, chests.OrderBy(c => -c.Count).First());
+		var items = chests[k].ToArray();
+		JBRPC.mInstance.OpenChest((k + 1) % 3);
+		Program.Execute("touch Map/Chest_" + (k + 1) % 3);
+		Assert.False(UIChestManager.mInstance.chestNode.activeSelf);
+		var lid = GameObject.Find("Map/Chest_" + k).GetComponent<ChestPrefab>().lid;
+		Program.Execute("touch Map/Chest_" + k);
+		Assert.True(data.chestStatusList[k]);
 		Assert.NotEqual(Vector3.zero, lid.localEulerAngles);
-
-		UIChestManager.mInstance.RefreshChestNode(new ChestInfo { index = 1, infoList = new List<ChestItemInfo>(data.chestItemInfoList2) });
 		var grid = UIChestManager.mInstance.chestGrid.transform;
 		Assert.Equal(15, grid.childCount);
 		ItemPrefab first = grid.GetChild(0).GetComponent<ItemPrefab>(), second = grid.GetChild(1).GetComponent<ItemPrefab>();
-		Assert.Equal(("2", "1", false), (first.numText.text, second.numText.text, grid.GetChild(2).GetComponent<ItemPrefab>().logoImage.gameObject.activeSelf));
+		Assert.Equal((items[0].num.ToString(), items[1].num.ToString(), false), (first.numText.text, second.numText.text, grid.GetChild(items.Length).GetComponent<ItemPrefab>().logoImage.gameObject.activeSelf));
 		first.btn.Press();
 		var bar = UIPropsBarDirector.mInstance;
-		Assert.Equal(("bread", 2), (bar.propItemDataList[0].tag, bar.propItemDataList[0].num));
-		Assert.Equal("Bread + 2", UIMessageManager.mInstance.popParentChest.GetComponentInChildren<UIPopMsgPrefab>().msgText.text);
-		Assert.Equal(("key", "1", null), (first.itemData.tag, first.numText.text, second.itemData));
+		Assert.Equal((items[0].tag, items[0].num), (bar.propItemDataList[0].tag, bar.propItemDataList[0].num));
+		Assert.Equal(items[0].name + " + " + items[0].num, UIMessageManager.mInstance.popParentChest.GetComponentInChildren<UIPopMsgPrefab>().msgText.text);
+		Assert.Equal(items[1].tag, first.itemData.tag);
 
-		GameObject.Find("Canvas(Game)/UIChestManager/chestNode/Button(Close)").GetComponent<Button>().Press();
+		Program.Execute("click Canvas(Game)/UIChestManager/chestNode/Button(Close)");
 		Assert.False(UIChestManager.mInstance.chestNode.activeSelf);
-		Assert.False(data.chestStatusList[1]);
+		Assert.False(data.chestStatusList[k]);
 		Assert.Equal(Vector3.zero, lid.localEulerAngles);
-		Assert.Equal("key", Assert.Single(data.chestItemInfoList2).tag);
+		Assert.Equal(items.Skip(1).Select(x => x.tag), GameDataKit.GetChestItemInfoListByIndex(data, k).Select(x => x.tag));
 		Assert.Contains("[Sound] openChest", TestKit.Printed);
 		Assert.DoesNotContain("[Error]", TestKit.Printed);
 	}
