@@ -12,13 +12,12 @@ public class SubwayEntranceObstacleLogic : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Opens the entrance only on this client by toggling the objects directly. The director's
-	/// night check may switch them back on its next frame.
+	/// Each touch by the local player is a hit on the obstacle; the director opens the sewer for
+	/// all at the third, and its night check then shows the portal.
 	/// </summary>
 	void OnTriggerEnter (Collider other) {
 		if (other.gameObject == JBRoomLogic.mInstance.localPlayer) {
-			SecretPassageDirector.mInstance.mGoSubwayEntrancePortal.SetActive (true);
-			SecretPassageDirector.mInstance.mGoSubwayEntranceObstacle.SetActive (false);
+			SecretPassageDirector.mInstance.AttackSubwayEntranceObtacleInPlayGround ();
 		}
 	}
 

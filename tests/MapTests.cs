@@ -248,7 +248,6 @@ public class MapTests
 		Assert.DoesNotContain("[Error]", TestKit.Printed);
 	}
 
-	// The weapon that hits the subway obstacle is not in the first commit: the test hits it.
 	[Fact]
 	public void PassagesAndTheSpringMoveOnlyTheLocalPlayer()
 	{
@@ -266,11 +265,11 @@ public class MapTests
 		Program.Execute("wait 1.1");
 		Assert.Equal((true, Color.white), (net.isNight, obstacle.color));
 		Assert.Null(GameObject.Find("Map/SubwayEntrancePortal"));
-		spd.AttackSubwayEntranceObtacleInPlayGround();
-		spd.AttackSubwayEntranceObtacleInPlayGround();
+		Program.Execute("touch Map/SubwayEntranceObstacle");
+		Program.Execute("touch Map/SubwayEntranceObstacle");
 		Program.Execute("wait 0.1");
 		Assert.Null(GameObject.Find("Map/SubwayEntrancePortal"));
-		spd.AttackSubwayEntranceObtacleInPlayGround();
+		Program.Execute("touch Map/SubwayEntranceObstacle");
 		Program.Execute("wait 0.1");
 		Assert.Equal((true, false), (net.sewerOpen, spd.mGoSubwayEntranceObstacle.activeSelf));
 		Moves("Map/SubwayEntrancePortal", targets[0].transform.position);
