@@ -22,6 +22,11 @@ public class RENetworkCharacter : Photon.MonoBehaviour {
 		NotificationCenter.GetInstance().AddEventHandler("AllocatePlayerRole", OnAllocatePlayerRole);
 	}
 
+	void Start () {
+		// The owner's name is carried from the start, before the role is given.
+		playerAttributes.name = photonView.owner.name;
+	}
+
 	void OnDestroy () {
 		NotificationCenter.GetInstance().RemoveEventHandler("AllocatePlayerRole", OnAllocatePlayerRole);
 	}

@@ -268,6 +268,18 @@ public class MatchTests
 	[Fact]
 	public void ChatSendsToAllAndTeamLinesOnlyToThatTeam()
 	{
+		// Before the roles are given, each character carries its owner's name.
+		TestKit.Fresh();
+		Scenes.Register();
+		Program.Start(Scenes.Room);
+		Program.Execute("seat P1");
+		Host.Run(4f);
+		Assert.Equal(new[] { PhotonNetwork.playerName, "P1" }.OrderBy(n => n), JBLocalGlobalInfo.mInstance.robberNamelist.OrderBy(n => n));
+		Click("UIChatManager/Button(Chat)");
+		Program.Execute("type Canvas(Game)/UIChatManager/chatNode/InputField(Chat) hello");
+		Click("UIChatManager/chatNode/Button(Send)");
+		Assert.Equal("You :hello", Chat);
+
 		Match(Team.cop);
 		var chat = UIChatManager.mInstance;
 		Click("UIChatManager/Button(Chat)");
