@@ -79,9 +79,9 @@ public static class Scenes
 		B(grid, "Button(Facebook)", home, "OpenURLFacebook");
 		B(grid, "Button(Game4)", home, "OnMoreGameGame4GetBtnPressed");
 		B(grid, "Button(Game5)", home, "OnMoreGameGame5GetBtnPressed");
+		home.RestoreObj = BuildShop(C("Shop"), B);
 		Fill(home);
 
-		BuildShop(C("Shop"), B);
 		C("Mystery").AddComponent<UIMysteryDirector>();
 		// The mystery offers, one cell each, as its grid holds them.
 		var offers = Add<ToggleGroup>("mysteryGrid", C("Mystery"));
@@ -96,7 +96,8 @@ public static class Scenes
 		bag.gameObject.AddComponent<PlayerInBagRotate>();
 	}
 
-	static void BuildShop(GameObject canvas, Func<GameObject, string, UnityEngine.Object, string, Button> B)
+	// Returns the Restore button, the home director's RestoreObj.
+	static GameObject BuildShop(GameObject canvas, Func<GameObject, string, UnityEngine.Object, string, Button> B)
 	{
 		var shop = canvas.AddComponent<UIShopDirector>();
 		var tabs = Add<ToggleGroup>("Tabs", canvas);
@@ -124,7 +125,7 @@ public static class Scenes
 		Fill(shop, gear);
 		shop.shopGearGrid.AddComponent<ToggleGroup>();
 		B(gear, "Button(Buy)", shop, "OnShopGearBuyBtnPressed");
-		B(gear, "Button(Restore)", shop, "Restore");
+		return B(gear, "Button(Restore)", shop, "Restore").gameObject;
 	}
 
 	// The shop and mystery gear cells: the toggle tells its GearPrefab it was chosen.

@@ -470,7 +470,8 @@ public class HomeTests
 		store.AnswerPurchase(true);
 		store.AnswerVerification(0);
 		Assert.Equal((160, "successful purchase!"), (UserdataController.GetCoin(), home.tips_generalIntroT.text));
-		Do("click Canvas(Shop)/Node(Gear)/Button(Restore)");
+		Assert.False(home.RestoreObj.activeSelf);
+		UnityEngine.Object.FindObjectOfType<UIShopDirector>().Restore();
 		Assert.Contains("[Log] Success: Restore Compleated", TestKit.Printed);
 		NoErrors();
 	}
