@@ -340,9 +340,62 @@ public class MapTests
 		Assert.Equal("Someone Escape Success By Ship! Robbers win.", UIGameManager.mInstance.generalTipText.text);
 		Assert.False(net.isPlaying);
 
-		var other = Object.Instantiate(net.gameObject).GetComponent<JBNetworkGlobalInfo>();
+		// Another client's copy reads every field the master streams, each in its own place.
+		var fields = System.Array.ConvertAll(("remainTime pastTime dayOrNightPastTime isNight isPlaying taskIndex canVote npcStatus npcStatus2 sewerOpen wireBroken planeDoorOpen " +
+			"copOfficeDoorOpen ladderisSetup ladderisSetup2 sailisSetup rudderisSetup spyHasExposed mSecretPassageComeBackRoomPositionIndex mNetworkAINum").Split(' '), typeof(JBNetworkGlobalInfo).GetField);
+		for (int i = 0; i < fields.Length; i++) fields[i].SetValue(net, fields[i].FieldType == typeof(bool) ? i % 2 == 0 : (object)(i + 1));
+		var other = new GameObject("Other").AddComponent<JBNetworkGlobalInfo>();
 		Sync(net, other);
-		Assert.Equal((true, true, true, true, true), (other.wireBroken, other.planeDoorOpen, other.copOfficeDoorOpen, other.sailisSetup, other.rudderisSetup));
+		Assert.Equal(fields.Select(f => f.GetValue(net)), fields.Select(f => f.GetValue(other)));
+		Assert.DoesNotContain("[Error]", TestKit.Printed);
+	}
+
+	class Boss : MonoBehaviour
+	{
+		public BossDamageArgs hit;
+		void OnBossBeDamaged(BossDamageArgs args) => hit = args;
+	}
+
+	[Fact]
+	public void RpcsPostDamageReachTheBossAndTheKillerAndSetTheHandles()
+	{
+		var me = Room(PunTeams.Team.cop);
+		var bob = Seat("Bob", PunTeams.Team.robber);
+		JBDamageEventArgs hit = null;
+		me.gameObject.AddComponent<NotificationObserver>().AddEventHandler("BeDamaged", (s, e) => hit = (JBDamageEventArgs)e);
+		JBRPC.mInstance.DamageToPlayer(new JBDamageEventArgs { name = "Bob", id = 7, team = PunTeams.Team.robber, damage = 12, weapon = "Bat" }, bob.photonView);
+		Assert.Null(hit);
+		JBRPC.mInstance.DamageToPlayer(new JBDamageEventArgs { name = "Bob", id = 7, team = PunTeams.Team.robber, damage = 12, weapon = "Bat" }, me.photonView);
+		Assert.Equal(("Bob", 7, PunTeams.Team.robber, 12, "Bat"), (hit.name, hit.id, hit.team, hit.damage, hit.weapon));
+
+		var boss = new GameObject("Boss").AddComponent<Boss>();
+		boss.gameObject.AddComponent<PhotonView>().viewID = 900;
+		JBRPC.mInstance.DamageToBoss(new BossDamageArgs { viewID = 900, damage = 30 });
+		JBRPC.mInstance.DamageToBoss(new BossDamageArgs { viewID = 901, damage = 5 });
+		Assert.Equal((900, 30), (boss.hit.viewID, boss.hit.damage));
+
+		JBRPC.mInstance.HadKillARobber(bob.photonView);
+		Assert.DoesNotContain("You killed a robber!", UIMessageManager.mInstance.systemMsgText.text);
+		JBRPC.mInstance.HadKillARobber(me.photonView);
+		Assert.EndsWith("You killed a robber!", UIMessageManager.mInstance.systemMsgText.text);
+
+		// Status "active^open", a character per handle: an inner door marks its handle open; an outer
+		// one stores its active flag as not open.
+		var local = JBLocalGlobalInfo.mInstance;
+		var net = JBNetworkGlobalInfo.mInstance;
+		string zeros = new string('0', 27);
+		JBRPC.mInstance.SetDoorStatus(new DoorItemInfo { index = 1, isHandleIn = true, isOpen = true, handleActive = true, isDown = true });
+		JBRPC.mInstance.SetDoorStatus(new DoorItemInfo { index = 0, isHandleIn = false, isOpen = false, handleActive = false });
+		Assert.Equal("10" + zeros + "^01" + zeros, net.handleStausStr);
+		HandleItemManager inner = local.handleInItemList[1].GetComponent<HandleItemManager>(), outer = local.handleOutItemList[0].GetComponent<HandleItemManager>();
+		Assert.Equal((true, false, 90f), (inner.handleObj.activeSelf, inner.doorObj.activeSelf, inner.handleObj.transform.localEulerAngles.x));
+		Assert.Equal((false, true), (outer.handleObj.activeSelf, outer.doorObj.activeSelf));
+		// A late joiner gets the status and its inner handles follow it.
+		JBRPC.mInstance.SyncHandleStatus("01" + zeros + "^10" + zeros, PhotonNetwork.player);
+		inner = local.handleInItemList[0].GetComponent<HandleItemManager>();
+		Assert.Equal((false, false, 90f), (inner.handleObj.activeSelf, inner.doorObj.activeSelf, inner.handleObj.transform.localEulerAngles.x));
+		inner = local.handleInItemList[1].GetComponent<HandleItemManager>();
+		Assert.Equal((true, true, 0f), (inner.handleObj.activeSelf, inner.doorObj.activeSelf, inner.handleObj.transform.localEulerAngles.x));
 		Assert.DoesNotContain("[Error]", TestKit.Printed);
 	}
 
