@@ -88,14 +88,13 @@ public class JBNetworkGlobalInfo : Photon.MonoBehaviour {
 				//day and night deal with
 				dayOrNightPastTime++;
 				if (isNight) {
-					if (dayOrNightPastTime > nightCycle) {
+					if (dayOrNightPastTime > dayCycle + nightCycle) {
 						dayOrNightPastTime = 0;
 						isNight = false;
 					}
 				}
 				else {
-					// dayOrNightPastTime is not reset here. Night therefore ends at 1200, not 1200
-					// after dusk. For example, dusk at 841 gives a night of about 359 s.
+					// dayOrNightPastTime runs on through the night, which ends 1200 s after dusk.
 					if (dayOrNightPastTime > dayCycle) {
 						isNight = true;
 					}

@@ -8,6 +8,7 @@ using System.Collections;
 public class PropDropControl : MonoBehaviour {
     private Rigidbody mRigidbody;
     private bool isUseG = true;
+    private bool isPicked = false;
 
     void Start()
     {
@@ -37,8 +38,9 @@ public class PropDropControl : MonoBehaviour {
     void OnTriggerEnter(Collider other)
     {
         // Only the owning client's player collects, so each pickup is granted locally once.
-        if (other.gameObject.name.Contains("NetworkPlayer") && other.gameObject.GetComponent<PhotonView>().isMine)
+        if (!isPicked && other.gameObject.name.Contains("NetworkPlayer") && other.gameObject.GetComponent<PhotonView>().isMine)
         {
+            isPicked = true;
             // Pulls the item toward the player with a slight upward lift before it is destroyed
             // half a second later.
             Vector3 f = (other.gameObject.transform.position - transform.position).normalized + new Vector3(0f, 0.3f, 0f);

@@ -125,6 +125,7 @@ public class MapTests
 		var box = prop.GetComponent<BoxCollider>();
 		Assert.Equal((true, new Vector3(3, 3, 3), false), (box.isTrigger, box.size, prop.GetComponent<Rigidbody>().useGravity));
 		Host.TriggerEnter(JBRoomLogic.mInstance.localPlayer, prop.gameObject);
+		Host.TriggerEnter(JBRoomLogic.mInstance.localPlayer, prop.gameObject);
 		Assert.Equal(("bread", 3), (UIPropsBarDirector.mInstance.propItemDataList[0].tag, UIPropsBarDirector.mInstance.propItemDataList[0].num));
 		Host.Run(0.4f);
 		Assert.True(prop);
@@ -274,6 +275,9 @@ public class MapTests
 		Assert.Equal((true, false), (net.sewerOpen, spd.mGoSubwayEntranceObstacle.activeSelf));
 		Moves("Map/SubwayEntrancePortal", targets[0].transform.position);
 		net.dayOrNightPastTime = 1200;
+		Program.Execute("wait 1.1");
+		Assert.True(net.isNight);
+		net.dayOrNightPastTime = 840 + 1200;
 		Program.Execute("wait 1.1");
 		Assert.Equal((false, false, true), (net.isNight, spd.mGoSubwayEntrancePortal.activeSelf, spd.mGoSubwayEntranceObstacle.activeSelf));
 		Assert.NotEqual(Color.white, obstacle.color);

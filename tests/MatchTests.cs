@@ -58,11 +58,11 @@ public class MatchTests
 		Assert.True(g.isPlaying);
 		Assert.Equal(UserdataController.GetDefaultRoomTime(), g.remainTime);
 		Assert.True(g.isNight);
-		Host.Run(355f);
+		Host.Run(1195f);
 		Assert.True(g.isNight);
 		Host.Run(10f);
 		Assert.False(g.isNight);
-		Assert.InRange(g.pastTime, 355, 380);
+		Assert.InRange(g.pastTime, 1195, 1220);
 		Assert.Equal(UserdataController.GetDefaultRoomTime() - g.pastTime, g.remainTime);
 
 		g.remainTime = 3;
