@@ -208,8 +208,10 @@ public class UINewLobbyDirector : MonoBehaviour {
 			if (tmpRoomNums < 1) {
 				foreach (GameObject go in mGoRoomInfoList) {
 					Destroy(go);
+					mRoomScrollview.GetComponent<RectTransform>().sizeDelta-=new Vector2(0, mCellSize);
 				}
 				mGoRoomInfoList.Clear();
+				RoomGridRsetTopBottom();
 				return;
 			} else {
 				// Ceiling division for the page count: 250 rooms at 100 per page gives 2 full
@@ -248,8 +250,9 @@ public class UINewLobbyDirector : MonoBehaviour {
 						mGoRoomInfoList.Remove(go_in_destory_list);
 						Destroy(go_in_destory_list);
 						// Each removed row moves the grid's bottom offset up by one cell height
-						// (70) to match the shorter list.
+						// (70) and shrinks the scroll content by as much, to match the shorter list.
 						RoomGridRsetBottom();
+						mRoomScrollview.GetComponent<RectTransform>().sizeDelta-=new Vector2(0, mCellSize);
 					}
 				} else if (roomInfoListSize < roomInfoNumsToShow) {
 					for (int i=roomInfoListSize; i<roomInfoNumsToShow; i++) {
@@ -257,9 +260,10 @@ public class UINewLobbyDirector : MonoBehaviour {
 						roominfoprefab.transform.SetParent(mRoomScrollview.transform);
 						roominfoprefab.transform.localScale = Vector3.one;
 						roominfoprefab.GetComponent<Toggle>().group = mRoomScrollview.GetComponent<ToggleGroup>();
-						// Grows the scroll content by one cell per new row so the scroll view can
-						// reach it.
+						// Grows the scroll content and lowers the grid's bottom offset by one cell
+						// per new row so the scroll view can reach it.
 						mRoomScrollview.GetComponent<RectTransform>().sizeDelta+=new Vector2(0, mCellSize);
+						mRectTransform.offsetMin-=new Vector2(0, mCellSize);
 
 						mGoRoomInfoList.Add(roominfoprefab);
 					}
@@ -317,8 +321,10 @@ public class UINewLobbyDirector : MonoBehaviour {
 		if (tmpRoomNums < 1) {
 			foreach (GameObject go in mGoRoomInfoList) {
 				Destroy(go);
+				mRoomScrollview.GetComponent<RectTransform>().sizeDelta-=new Vector2(0, mCellSize);
 			}
 			mGoRoomInfoList.Clear();
+			RoomGridRsetTopBottom();
 			return;
 		} else {
 			int count = tmpRoomNums / ROOMNUMPERPAGE;
@@ -350,6 +356,7 @@ public class UINewLobbyDirector : MonoBehaviour {
 					mGoRoomInfoList.Remove(go_in_destory_list);
 					Destroy(go_in_destory_list);
 					RoomGridRsetBottom();
+					mRoomScrollview.GetComponent<RectTransform>().sizeDelta-=new Vector2(0, mCellSize);
 				}
 			} else if (roomInfoListSize < roomInfoNumsToShow) {
 				for (int i=roomInfoListSize; i<roomInfoNumsToShow; i++) {
@@ -358,6 +365,7 @@ public class UINewLobbyDirector : MonoBehaviour {
 					roominfoprefab.transform.localScale = Vector3.one;
 					roominfoprefab.GetComponent<Toggle>().group = mRoomScrollview.GetComponent<ToggleGroup>();
 					mRoomScrollview.GetComponent<RectTransform>().sizeDelta+=new Vector2(0, mCellSize);
+					mRectTransform.offsetMin-=new Vector2(0, mCellSize);
 
 					mGoRoomInfoList.Add(roominfoprefab);
 				}

@@ -106,6 +106,9 @@ public class LobbyTests
 	{
 		TestKit.Fresh();
 		var lobby = Lobby();
+		RectTransform grid = lobby.mGoRoomGrid.GetComponent<RectTransform>(), content = lobby.mRoomScrollview.GetComponent<RectTransform>();
+		(Vector2, Vector2) Layout() => (grid.offsetMin, content.sizeDelta);
+		var empty = content.sizeDelta;
 		PhotonServer.AddRoom("BANK", 2, 5, true, "Guest");
 		PhotonServer.AddRoom("JAIL", 1, 5, false, "Ann");
 		Host.Run(1.5f);
@@ -116,12 +119,14 @@ public class LobbyTests
 		Host.Run(3f);
 		(int, string, string) Page() => (Rows(lobby).Length, Row(Rows(lobby)[0]), lobby.mGoRoomPageInfo.text);
 		Assert.Equal((100, "Guest BANK 2/5", "1/2"), Page());
+		var full = Layout();
 		Program.Execute("click " + Set + "Button(NextPage)");
 		Assert.Equal((50, "Bob ROOM98 1/10", "2/2"), Page());
 		Program.Execute("click " + Set + "Button(NextPage)");
 		Assert.Equal((50, "Bob ROOM98 1/10", "2/2"), Page());
 		Program.Execute("click " + Set + "Button(LastPage)");
 		Assert.Equal((100, "Guest BANK 2/5", "1/2"), Page());
+		Assert.Equal(full, Layout());
 
 		Program.Execute("type " + Set + "InputField(Search) a");
 		Program.Execute("click " + Set + "Button(Search)");
@@ -130,6 +135,7 @@ public class LobbyTests
 		Program.Execute("type " + Set + "InputField(Search) zzz");
 		Program.Execute("click " + Set + "Button(Search)");
 		Assert.Empty(Rows(lobby));
+		Assert.Equal((new Vector2(1, 418), empty), Layout());
 		Program.Execute("type " + Set + "InputField(Search) room1");
 		Host.Run(3f);
 		Assert.Equal((59, "Bob ROOM1 1/10", "1/1"), Page());
