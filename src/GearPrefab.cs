@@ -49,7 +49,7 @@ public class GearPrefab : MonoBehaviour {
         if (data.discount != "0")
         {
             shopGear_discountObj.SetActive(true);
-            shopGear_discountT.text = System.Math.Round(float.Parse(data.discount)*100).ToString() + "%";
+            shopGear_discountT.text = System.Math.Round(float.Parse(data.discount, System.Globalization.CultureInfo.InvariantCulture)*100).ToString() + "%";
         }
     }
 

@@ -127,9 +127,7 @@ public class JBXmlReader : MonoBehaviour
 		// Speed is read with int.Parse, so a fractional value in the table throws a
 		// FormatException.
 		basePlayerAttributesData.speed    = int.Parse(speed);
-		// float.Parse uses the current culture, so a comma decimal locale can misread values like
-		// 5.3.
-		basePlayerAttributesData.distance = float.Parse(distance);
+		basePlayerAttributesData.distance = float.Parse(distance, System.Globalization.CultureInfo.InvariantCulture);
 		
 		return basePlayerAttributesData;
 	}
@@ -161,8 +159,8 @@ public class JBXmlReader : MonoBehaviour
 			weaponData.name     = name;
 			weaponData.damage   = int.Parse(attack);
 			weaponData.defense  = int.Parse(defense);
-			weaponData.rate     = float.Parse(rate);
-			weaponData.distance = float.Parse(distance);
+			weaponData.rate     = float.Parse(rate, System.Globalization.CultureInfo.InvariantCulture);
+			weaponData.distance = float.Parse(distance, System.Globalization.CultureInfo.InvariantCulture);
 			weaponData.clips    = int.Parse(clips);
 			// Rank is the number after the first underscore, e.g. "gun_3" gives 3; a tag without
 			// an underscore throws an index error.

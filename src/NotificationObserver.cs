@@ -16,7 +16,7 @@ public class NotificationObserver : MonoBehaviour {
 	{
 		if(mInstance == null)
 		{
-			// Only the first instance is stored, yet OnDestroy of any instance clears the field.
+			// Only the first instance is stored, and only its OnDestroy clears the field.
 			mInstance = this;
 		}
 		handlers = new Dictionary<string, EventHandler>();
@@ -30,10 +30,11 @@ public class NotificationObserver : MonoBehaviour {
 		foreach(KeyValuePair<string, EventHandler> kvp in handlers)
 		{	
 			//要求响应时刻，如果销毁onDestroy里注销所有处理事件
-			center.RemoveEventHandler(kvp.Key, kvp.Value);
+			foreach(Delegate handler in kvp.Value.GetInvocationList())
+				center.RemoveEventHandler(kvp.Key, (EventHandler)handler);
 		}
 		
-		if(mInstance != null)
+		if(mInstance == this)
 		{
 			mInstance = null;
 		}
@@ -49,6 +50,10 @@ public class NotificationObserver : MonoBehaviour {
 		if(!handlers.ContainsKey(name))
 		{
 			handlers.Add(name, handler);
+		}
+		else
+		{
+			handlers[name] += handler;
 		}
 	}
 }

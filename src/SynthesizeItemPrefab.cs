@@ -11,7 +11,8 @@ public class SynthesizeItemPrefab : MonoBehaviour {
 	
 	// Use this for initialization
 	void Start () {
-        logoImage.gameObject.SetActive(false);
+        if (itemName == string.Empty)
+            logoImage.gameObject.SetActive(false);
 	}
 	// Update is called once per frame
 	void Update () {

@@ -45,7 +45,10 @@ public class CoreTests
 		foreach (string n in new[] { "CharacterAttributes", "Weapon", "BagItem", "WarehouseItem", "Handbook", "ChestItem", "Armor", "SpyTask", "RobberTask", "Tips", "ShopGear", "ShopSkin", "MysteryItem" })
 			typeof(JBXmlReader).GetField("xmlData" + (n == "MysteryItem" ? "MysteryShopItem" : n)).SetValue(r, Resources.Load<TextAsset>("Data/" + n));
 		r.xmlDataRobberTask = new TextAsset(r.xmlDataRobberTask.text.Replace("time=\"", "time=\"9"));
+		var culture = System.Globalization.CultureInfo.CurrentCulture;
+		System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
 		go.SetActive(true);
+		System.Globalization.CultureInfo.CurrentCulture = culture;
 
 		Assert.Same(r, JBXmlReader.mInstance);
 		var teams = new[] { r.noneBaseData, r.copBaseData, r.robberBaseData, r.spyBaseData };
@@ -54,6 +57,7 @@ public class CoreTests
 		Assert.Equal((200, 20), (r.copBaseData.hp, r.copBaseData.damage));
 		Assert.Equal(15, r.spyBaseData.damage);
 		Assert.Equal(2, r.allWeaponDataDic["sword_2"].rank);
+		Assert.Equal((1.5f, 0.5f, 1.5f), (r.noneBaseData.distance, r.allWeaponDataDic["knife_1"].rate, r.allWeaponDataDic["knife_1"].distance));
 		Assert.Equal(2, r.allArmorDic["vest_2"].rank);
 		Assert.Equal("bread", r.allBagItemNameTagDic["Bread"]);
 		Assert.Equal(r.allBagItemData.Count, r.allBagItemTagList.Count);
@@ -93,13 +97,18 @@ public class CoreTests
 		TestKit.Fresh();
 		var go = new GameObject("Observer");
 		var observer = go.AddComponent<NotificationObserver>();
+		var other = new GameObject("Other").AddComponent<NotificationObserver>();
 		var got = new List<object>();
 		observer.AddEventHandler("BroadcastTask", (s, e) => got.Add(s));
+		observer.AddEventHandler("BroadcastTask", (s, e) => got.Add("again " + s));
 		NotificationCenter.GetInstance().PostNotification("BroadcastTask", "first");
+		UnityEngine.Object.Destroy(other.gameObject);
+		Host.Frame();
+		Assert.Same(observer, NotificationObserver.mInstance);
 		UnityEngine.Object.Destroy(go);
 		Host.Frame();
 		NotificationCenter.GetInstance().PostNotification("BroadcastTask", "second");
-		Assert.Equal(new object[] { "first" }, got);
+		Assert.Equal(new object[] { "first", "again first" }, got);
 	}
 
 	[Fact]

@@ -75,6 +75,7 @@ public class PartsTests
 		var bar = go.AddComponent<UIPropBarItem>();
 		bar.itemLogo = Part<Image>(go, "BarLogo");
 		bar.itemNumText = Part<Text>(go, "BarNum");
+		synth.ReadItemData("bread", "Bread");
 		Host.Frame();
 
 		prize.ReadItemData("Coin", 30);
@@ -86,8 +87,6 @@ public class PartsTests
 		card.ReadItemData(new HandbookData { name = "Cop Card", num = 0 });
 		Assert.Equal("", card.numText.text);
 
-		Assert.False(synth.logoImage.gameObject.activeSelf);
-		synth.ReadItemData("bread", "Bread");
 		Assert.True(synth.logoImage.gameObject.activeSelf);
 		Assert.NotNull(synth.logoImage.sprite);
 		synth.ReadItemData("none", "No Such Item");
