@@ -693,7 +693,9 @@ public class JBRPC : MonoBehaviour{
 	
 	[RPC]public void OnSetPlayerLeaveByBoat(byte[] arg){
 		bool bLeave = ProtoSerialize.Deserialize<bool>(arg);
-		JBRoomLogic.mInstance.GameOver("true^Someone Escape Success By Boat! Robbers win.");
+		if (bLeave) {
+			JBRoomLogic.mInstance.GameOver("true^Someone Escape Success By Boat! Robbers win.");
+		}
 	}	
 
 	//--------------------下水道的状态--------------------
@@ -811,7 +813,7 @@ public class JBRPC : MonoBehaviour{
 	}
 
 	void OnDestroy(){
-		if(mInstance != null){
+		if(mInstance == this){
 			mInstance = null;
 		}
 	}

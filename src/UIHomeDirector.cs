@@ -321,7 +321,8 @@ public class UIHomeDirector : MonoBehaviour
 	public void TipsShowLoading()
 	{
 		tips_loadingObj.SetActive (true);
-		StartCoroutine(TiploadingUnknowError());
+		StopCoroutine("TiploadingUnknowError");
+		StartCoroutine("TiploadingUnknowError");
 	}
 
 	IEnumerator TiploadingUnknowError()

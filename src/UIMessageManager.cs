@@ -100,8 +100,8 @@ public class UIMessageManager : MonoBehaviour
 				systemMsgList.RemoveAt(i);
 				systemMsgLiveTimeList.RemoveAt(i);
 				// Restarts the scan after a removal because later items shift down by one; after
-				// the loop's i++ the scan resumes at index 1.
-				i=0;
+				// the loop's i++ the scan resumes at index 0.
+				i=-1;
 			}
 		}
 
@@ -155,7 +155,7 @@ public class UIMessageManager : MonoBehaviour
 			{
 				chatMsgList.RemoveAt(i);
 				chatMsgLiveTimeList.RemoveAt(i);
-				i=0;
+				i=-1;
 			}
 		}
 

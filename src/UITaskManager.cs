@@ -73,6 +73,7 @@ public class UITaskManager : MonoBehaviour
         
         taskTimeText.gameObject.SetActive(true);
         taskTimeText.text = time.ToString();
+        taskTimeText.color = Color.white;
         
         startTask = true;
     }
