@@ -38,13 +38,13 @@ public class PropDropControl : MonoBehaviour {
     void OnTriggerEnter(Collider other)
     {
         // Only the owning client's player collects, so each pickup is granted locally once.
-        if (!isPicked && other.gameObject.name.Contains("NetworkPlayer") && other.gameObject.GetComponent<PhotonView>().isMine)
+        if (!isPicked && other.gameObject.name.Contains(JBRoomLogic.networkPlayerPrefabName) && other.gameObject.GetComponent<PhotonView>().isMine)
         {
             isPicked = true;
             // Pulls the item toward the player with a slight upward lift before it is destroyed
             // half a second later.
-            Vector3 f = (other.gameObject.transform.position - transform.position).normalized + new Vector3(0f, 0.3f, 0f);
-            mRigidbody.velocity = f * 5;
+            Vector3 pullDirection = (other.gameObject.transform.position - transform.position).normalized + new Vector3(0f, 0.3f, 0f);
+            mRigidbody.velocity = pullDirection * 5;
             DropPropItemInfo itemInfo = gameObject.GetComponent<DropPropPrefab>().itemInfo;
             UIPropsBarDirector.mInstance.UpdatePropBarByGetDropPropItem(itemInfo);
             StartCoroutine(DestroyProp(0.5f));
