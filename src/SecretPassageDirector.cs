@@ -183,7 +183,7 @@ public class SecretPassageDirector : MonoBehaviour {
 			// Keeps asserting status 1 while talking; once another client has finished the dialog
 			// (status 2) this player stops.
 			if (JBNetworkGlobalInfo.mInstance.npcStatus != (int)NPCInMessState.Talked) {
-				JBRPC.mInstance.SetNpcStatus (1);
+				JBRPC.mInstance.SetNpcStatus ((int)NPCInMessState.Talking);
 			} else
 				mMyNPCState = NPCInMessState.Idle;
 			if (mMyNPCState == NPCInMessState.Talking) {
@@ -202,7 +202,7 @@ public class SecretPassageDirector : MonoBehaviour {
 							// Status 2 is final: NPCDialogInMessFunc never resets it when the
 							// player leaves, and ShowNPCState opens the bathroom passage for
 							// everyone.
-							JBRPC.mInstance.SetNpcStatus (2);
+							JBRPC.mInstance.SetNpcStatus ((int)NPCInMessState.Talked);
 							mMyNPCState = NPCInMessState.Talked;
 						}
 					}
@@ -216,7 +216,7 @@ public class SecretPassageDirector : MonoBehaviour {
 			// weapon mid-dialog resets it to Idle and line 0.
 			if (JBRoomLogic.mInstance.localCharacter.playerAttributes.weapon == "Purse") {
 				if (JBNetworkGlobalInfo.mInstance.npcStatus2 != (int)NPCInMessState.Talked) {
-					JBRPC.mInstance.SetNpcStatus2 (1);
+					JBRPC.mInstance.SetNpcStatus2 ((int)NPCInMessState.Talking);
 				} else {
 					mMyNPCState2 = NPCInMessState.Idle;
 				}
@@ -233,7 +233,7 @@ public class SecretPassageDirector : MonoBehaviour {
 								UIMessageManager.mInstance.AddOneLocalChatMessage (NPC);
 								mNPCDialogInMessIndex2++;
 							} else {
-								JBRPC.mInstance.SetNpcStatus2 (2);
+								JBRPC.mInstance.SetNpcStatus2 ((int)NPCInMessState.Talked);
 								mMyNPCState2 = NPCInMessState.Talked;
 								// Finishing the dialog costs one Purse and enables the fishing
 								// boat trigger, only on this client.
@@ -244,7 +244,7 @@ public class SecretPassageDirector : MonoBehaviour {
 					}
 				}
 			} else {
-				JBRPC.mInstance.SetNpcStatus2 (0);
+				JBRPC.mInstance.SetNpcStatus2 ((int)NPCInMessState.Idle);
 				mMyNPCState2 = NPCInMessState.Idle;
 				mNPCDialogInMessIndex2 = 0;
 			}
@@ -272,12 +272,12 @@ public class SecretPassageDirector : MonoBehaviour {
 		case 1:
 			if (bDialog) {
 				if (JBNetworkGlobalInfo.mInstance.npcStatus == (int)NPCInMessState.Idle) {
-					JBRPC.mInstance.SetNpcStatus (1);
+					JBRPC.mInstance.SetNpcStatus ((int)NPCInMessState.Talking);
 					mMyNPCState = NPCInMessState.Talking;
 				}
 			} else {
 				if (JBNetworkGlobalInfo.mInstance.npcStatus != (int)NPCInMessState.Talked) {
-					JBRPC.mInstance.SetNpcStatus (0);
+					JBRPC.mInstance.SetNpcStatus ((int)NPCInMessState.Idle);
 					mMyNPCState = NPCInMessState.Idle;
 					mNPCDialogInMessIndex = 0;
 				}
@@ -286,12 +286,12 @@ public class SecretPassageDirector : MonoBehaviour {
 		case 2:
 			if (bDialog) {
 				if (JBNetworkGlobalInfo.mInstance.npcStatus2 == (int)NPCInMessState.Idle) {
-					JBRPC.mInstance.SetNpcStatus2 (1);
+					JBRPC.mInstance.SetNpcStatus2 ((int)NPCInMessState.Talking);
 					mMyNPCState2 = NPCInMessState.Talking;
 				}
 			} else {
 				if (JBNetworkGlobalInfo.mInstance.npcStatus2 != (int)NPCInMessState.Talked) {
-					JBRPC.mInstance.SetNpcStatus2 (0);
+					JBRPC.mInstance.SetNpcStatus2 ((int)NPCInMessState.Idle);
 					mMyNPCState2 = NPCInMessState.Idle;
 					mNPCDialogInMessIndex2 = 0;
 				}
