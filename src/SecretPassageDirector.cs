@@ -155,11 +155,11 @@ public class SecretPassageDirector : MonoBehaviour {
 
 	IEnumerator RecoverFallDamage(){
 		yield return new WaitForSeconds (8);
-		CharacterMotorCS C = JBRoomLogic.mInstance.localPlayer.GetComponent<CharacterMotorCS> ();
-		C.CalFallDamage = true;
+		CharacterMotorCS motor = JBRoomLogic.mInstance.localPlayer.GetComponent<CharacterMotorCS> ();
+		motor.CalFallDamage = true;
 		// Resetting lastFallTime starts the fall timing afresh, so the drop made while damage was
 		// off is not counted.
-		C.lastFallTime = Time.time;
+		motor.lastFallTime = Time.time;
 	}
 
 	public void PlayerToSecretPassageComeBackRoom(){
