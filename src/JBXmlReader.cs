@@ -280,7 +280,7 @@ public class JBXmlReader : MonoBehaviour
 				handbookData.num = UserdataController.GetHandbookNum(tag);
 				handbookData.synthesizeNum = int.Parse(numString);
 				handbookData.intro = intro;
-				handbookData.type = handbookType.ToString();
+				handbookData.type = handbookType;
 				handbookData.isEnabled = enabled;
 				handbookData.isHandbook = true;
 			
@@ -477,5 +477,5 @@ public class JBXmlReader : MonoBehaviour
 		
 		return ret;
 	}
-}
 	#endregion Read xml
+}
