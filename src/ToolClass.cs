@@ -30,8 +30,7 @@ public class ToolClass : MonoBehaviour
 		EventTrigger.Entry _event = new EventTrigger.Entry();
 		_event.eventID = eventTriggerType;
 		_event.callback = new EventTrigger.TriggerEvent();
-		 UnityAction<BaseEventData> call = new UnityAction<BaseEventData>(actionName);
-		_event.callback.AddListener(call);
+		_event.callback.AddListener(actionName);
 		trigger.triggers.Add(_event);
 	}
 	
@@ -136,7 +135,7 @@ public class ToolClass : MonoBehaviour
 	
 	public static Color ColorWithRgb(int r, int g,int b)
 	{
-		return new Color((float)r/255.0f , (float)g/255.0f, (float)b/255.0f);
+		return new Color(r/255.0f , g/255.0f, b/255.0f);
 	}
 	#endregion GameTool
 	
