@@ -1,4 +1,4 @@
-// Stand-in for the public-domain XMLParser / XMLNode / XMLNodeList reader JBXMLReader uses, over
+// Stand-in for the public-domain XMLParser / XMLNode / XMLNodeList reader JBXmlReader uses, over
 // System.Xml. Paths alternate element name and index and end in an attribute:
 // "ROOT>0>table>3>@tag" is attribute tag of the fourth <table> in the first <ROOT>.
 using System.Collections.Generic;
