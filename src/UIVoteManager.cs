@@ -278,17 +278,17 @@ public class UIVoteManager : MonoBehaviour
 		// The first toggle starts selected. curIndex only changes through VoteToggleValueChanged.
 		voteToggle[0].isOn = true;
 
-		for(int a=0; a<8; a++)
+		for(int i=0; i<maxNum; i++)
 		{
-			if(a < nameList.Count)
+			if(i < nameList.Count)
 			{
-				voteToggle[a].gameObject.SetActive(true);
-				nameText[a].text = nameList[a];
+				voteToggle[i].gameObject.SetActive(true);
+				nameText[i].text = nameList[i];
 			}
 			else
 			{
-				voteToggle[a].gameObject.SetActive(false);
-				nameText[a].text = string.Empty;
+				voteToggle[i].gameObject.SetActive(false);
+				nameText[i].text = string.Empty;
 			}
 		}
 	}
