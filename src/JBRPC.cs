@@ -523,7 +523,7 @@ public class JBRPC : MonoBehaviour{
  
 	[RPC] public void OnCreatDropProp(byte[] infoByte) {
 		DropPropItemInfo info = ProtoSerialize.Deserialize<DropPropItemInfo>(infoByte);
-		GameObject prefab = JBNetworkKit.mInstance.CreateNetworkDroppedItem(info);
+		JBNetworkKit.mInstance.CreateNetworkDroppedItem(info);
 	}
 
 	//附近玩家捡道具，从SyncPaths调过来的
