@@ -211,7 +211,7 @@ public class JBNetworkGlobalInfo : Photon.MonoBehaviour {
 			arbitrateVoteDelataTime += Time.deltaTime;
 			// The 30 s countdown runs on frame time, and only on the master while the match is
 			// playing.
-			if (arbitrateVoteDelataTime > 30f) {
+			if (arbitrateVoteDelataTime > UIVoteManager.arbitrateVoteTimeCycle) {
 				arbitrateVoteDelataTime = 0f;
 				canArbitrateVoteCountdown = false;
 				ArbitrateVoteResult();
