@@ -202,8 +202,6 @@ public class UIMessageManager : MonoBehaviour
 			}
 			else if(readyMsg.Split("^"[0]).Length == 2)//in this message meaning: QQ^ReSpawn
 			{
-				string p = readyMsg.Split("^"[0])[0];
-				string context = readyMsg.Split("^"[0])[1];
 				readyMsg = readyMsg.Replace("^",":");
 			}
 			chatMsgList.Add(readyMsg);
