@@ -68,42 +68,42 @@ public class UIHomeDirector : MonoBehaviour
 	#region toView_Series
 	public void ToFirstView()
 	{
-		ToSubCanvas("Canvas(First)");
+		ToSubCanvas(UIHomeTags.SubCanvasTags.firstCanvas);
 	}
 
 	public void ToMainMenuView()
 	{
-		ToSubCanvas("Canvas(MainMenu)");
+		ToSubCanvas(UIHomeTags.SubCanvasTags.mainMenuCanvas);
 	}
 
 	public void ToShopView()
 	{
-		ToSubCanvas("Canvas(Shop)");
+		ToSubCanvas(UIHomeTags.SubCanvasTags.shopCanvas);
 	}
 
 	public void ToMysteryView()
 	{
-		ToSubCanvas("Canvas(Mystery)");
+		ToSubCanvas(UIHomeTags.SubCanvasTags.mysteryCanvas);
 	}
 
 	public void ToWareHouseView()
 	{
-		ToSubCanvas("Canvas(WareHouse)");
+		ToSubCanvas(UIHomeTags.SubCanvasTags.wareHouseCanvas);
 	}
 
 	public void ToSettingView()
 	{
-		ToSubCanvas("Canvas(Setting)");
+		ToSubCanvas(UIHomeTags.SubCanvasTags.settingCanvas);
 	}
 
 	public void ToEulaView()
 	{
-		ToSubCanvas("Canvas(Eula)");
+		ToSubCanvas(UIHomeTags.SubCanvasTags.eulaCanvas);
 	}
 
 	public void ToMoreGameView()
 	{
-		ToSubCanvas("Canvas(MoreGame)");
+		ToSubCanvas(UIHomeTags.SubCanvasTags.moreGameCanvas);
 	}
 
 	void ToSubCanvas(string to)
@@ -113,7 +113,7 @@ public class UIHomeDirector : MonoBehaviour
 				allCanvas [i].SetActive (false);
 			}
 
-			if (allCanvas [i] != null && allCanvas [i].name == "Canvas(HomeBG)") {
+			if (allCanvas [i] != null && allCanvas [i].name == UIHomeTags.SubCanvasTags.homeBGCanvas) {
 				allCanvas [i].SetActive (true);
 			}
 		}
@@ -126,9 +126,9 @@ public class UIHomeDirector : MonoBehaviour
 		curCanvas = to;
 
 		switch (curCanvas) {
-		case "Canvas(Shop)":
+		case UIHomeTags.SubCanvasTags.shopCanvas:
 			for (int i = 0; i < allCanvas.Length; i++) {
-				if (allCanvas [i] != null && allCanvas [i].name == "Canvas(HomeBG)") {
+				if (allCanvas [i] != null && allCanvas [i].name == UIHomeTags.SubCanvasTags.homeBGCanvas) {
 					allCanvas [i].SetActive (false);
 				}
 			}
@@ -136,11 +136,11 @@ public class UIHomeDirector : MonoBehaviour
 
 			break;
 
-		case "Canvas(Mystery)":
+		case UIHomeTags.SubCanvasTags.mysteryCanvas:
 			
 			break;
 
-		case "Canvas(MainMenu)":
+		case UIHomeTags.SubCanvasTags.mainMenuCanvas:
 			if (UserdataController.GetFirstPlay ()) {
 				tips_newPlayerPackObj.SetActive (true);
 				tips_newPlayerPackBtn.onClick.RemoveAllListeners ();
