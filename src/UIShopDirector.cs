@@ -282,7 +282,7 @@ public class UIShopDirector : MonoBehaviour
             List<ShopGearData> dataList = GameDataKit.GetShopGearList();
             foreach (ShopGearData item in dataList)
             {
-                if (item.warehouseTag == "Coin")
+                if (item.warehouseTag == ShopwarehouseTags.Coin)
                 {
                     data = item;
                     break;                    
@@ -539,10 +539,10 @@ public class UIShopDirector : MonoBehaviour
         {
             switch (toggle.gameObject.name)
             {
-                case "Toggle(Skin)":
+                case UIHomeTags.ShopCanvasTags.skinToggle:
                     foreach (GameObject item in shopNodes)
                     {
-                        if (item.name == "Node(Skin)")
+                        if (item.name == UIHomeTags.ShopCanvasTags.skinNode)
                         {
                             item.SetActive(true);
                         }
@@ -552,20 +552,20 @@ public class UIShopDirector : MonoBehaviour
                     UIShopCharacter.mInstance.ReflashCharacterSkin(allShopSkinDataList[curShopSkin_index].name);
                     skinCamera.SetActive(true);
                     break;
-                case "Toggle(Gear)":
+                case UIHomeTags.ShopCanvasTags.gearToggle:
                     foreach (GameObject item in shopNodes)
                     {
-                        if (item.name == "Node(Gear)")
+                        if (item.name == UIHomeTags.ShopCanvasTags.gearNode)
                         {
                             item.SetActive(true);
                         }
                     }
                     skinCamera.SetActive(false);
                     break;
-                case "Toggle(Bag)":
+                case UIHomeTags.ShopCanvasTags.bagToggle:
                     foreach (GameObject item in shopNodes)
                     {
-                        if (item.name == "Node(Bag)")
+                        if (item.name == UIHomeTags.ShopCanvasTags.bagNode)
                         {
                             item.SetActive(true);
                         }
@@ -772,7 +772,7 @@ public class UIShopDirector : MonoBehaviour
         InitShopData();
         foreach (GameObject item in shopNodes)
         {
-            if (item.name == "Node(Gear)")
+            if (item.name == UIHomeTags.ShopCanvasTags.gearNode)
             {
                 item.SetActive(true);
             }
