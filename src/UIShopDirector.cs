@@ -169,7 +169,7 @@ public class UIShopDirector : MonoBehaviour
         bool flag = false;
         foreach (string item in allHaveSkinNameArray)
         {
-            if (item == allShopSkinDataList[curShopSkin_index].name.ToString())
+            if (item == allShopSkinDataList[curShopSkin_index].name)
             {
                 shopSkinBuyNode.SetActive(false);
                 shopSkinEquipBtn.SetActive(true);
@@ -233,27 +233,27 @@ public class UIShopDirector : MonoBehaviour
     /// second '+' is kept. Example: "Atk+5^Def" becomes "Atk" followed by green "+5\nDef\n". A null
     /// input throws.
     /// </summary>
-    string XmlStringParse(string s)
+    string XmlStringParse(string source)
     {
-        string tempS = null;
-        string[] expressArray = s.Split('^');
+        string text = null;
+        string[] expressArray = source.Split('^');
         for (int i = 0; i < expressArray.Length; i++)
         {
-            tempS = tempS + expressArray[i] + "\n";
+            text = text + expressArray[i] + "\n";
         }
 
-        string[] a = tempS.Split('+');
-        tempS = null;
-        if (a.Length != 1)
+        string[] parts = text.Split('+');
+        text = null;
+        if (parts.Length != 1)
         {
-            tempS = a[0] + ToolClass.ColorString("+" + a[1], "#66CD00");
+            text = parts[0] + ToolClass.ColorString("+" + parts[1], "#66CD00");
         }
         else
         {
-            tempS = a[0];
+            text = parts[0];
         }
 
-        return tempS;
+        return text;
     }
 
     #region ButtonPressEvent
@@ -299,7 +299,7 @@ public class UIShopDirector : MonoBehaviour
         {
             // The skin is added to the owned list before the coins are taken. CheckSkinStatus then
             // switches the view from the buy node to the equip button.
-            UserdataController.SetUserALLSkin(allShopSkinDataList[curShopSkin_index].name.ToString());
+            UserdataController.SetUserALLSkin(allShopSkinDataList[curShopSkin_index].name);
             UserdataController.SubCoin(int.Parse(allShopSkinDataList[curShopSkin_index].price));
             CheckSkinStatus();
         }      
