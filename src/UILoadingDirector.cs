@@ -25,7 +25,7 @@ public class UILoadingDirector : MonoBehaviour
 	// Use this for initialization
 	void Start ()
     {
-        tipText.text =  (string) tipList[UnityEngine.Random.Range(0,tipList.Count)];
+        tipText.text =  tipList[UnityEngine.Random.Range(0,tipList.Count)];
 		// Random.Range with integers excludes the upper bound, so only backgrounds 1 to 4 can be
 		// chosen.
 		bgImage.sprite =  Resources.Load("Images/BackgroundImages/LoadingSceneBg_"+UnityEngine.Random.Range(1,5),typeof(Sprite)) as Sprite;
