@@ -54,7 +54,7 @@ public class UIHomeDirector : MonoBehaviour
 	public Button kamcordShowBtn;
 	public Image videoTipsImg;
 
-	string s;
+	string tipText;
 
 	//me utils
 	bool first_waring = false;
@@ -353,8 +353,8 @@ public class UIHomeDirector : MonoBehaviour
 	public void OnHomeNickNameBtnClick()
 	{
 		//1、check overstock
-		s = "consume one name modify card to change your nickname?";
-			TipsGeneralButton (s, "use card");
+		tipText = "consume one name modify card to change your nickname?";
+			TipsGeneralButton (tipText, "use card");
 
 		int num = UserdataController.GetWarehouseItemNum ("Name Modify Card");
 		if (num > 0) {
@@ -371,7 +371,7 @@ public class UIHomeDirector : MonoBehaviour
 
 	void TipsNickNamePurchasePage()
 	{
-		s = "you currently dont have name modify card ,make a quick purchase now?";
+		tipText = "you currently dont have name modify card ,make a quick purchase now?";
 
 		ShopGearData data = new ShopGearData();
 		List<ShopGearData > list = GameDataKit.GetShopGearList();
@@ -381,7 +381,7 @@ public class UIHomeDirector : MonoBehaviour
 				break;
 			}
 		}
-		TipsPurchase (s, data);
+		TipsPurchase (tipText, data);
 
 		tips_purchaseBtn.onClick.RemoveAllListeners ();
 		tips_purchaseBtn.onClick.AddListener (() => {
@@ -398,10 +398,10 @@ public class UIHomeDirector : MonoBehaviour
 
 	void TipsNickNamePage()
 	{
-		s = "enter your new nickname";
+		tipText = "enter your new nickname";
 
 		InitTips ();
-		TipsGeneralInputField (s);
+		TipsGeneralInputField (tipText);
 
 
 
@@ -432,8 +432,8 @@ public class UIHomeDirector : MonoBehaviour
 		UserdataController.SetWarehouseItemNum ("Name Modify Card", oldNum - 1);
 
 		UserdataController.SetUsername (newName);
-		s = "nickname changed successfully! one name modify card has been consumed!";
-		TipsGeneral (s);
+		tipText = "nickname changed successfully! one name modify card has been consumed!";
+		TipsGeneral (tipText);
 
 		nickNameT.text = UserdataController.GetUsername();
 	}
