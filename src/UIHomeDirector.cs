@@ -458,11 +458,11 @@ public class UIHomeDirector : MonoBehaviour
 	{
 		UserdataController.SetWarehouseItemNum("Cop Card", 1);
 		UserdataController.SetWarehouseItemNum("Spy Card", 1);
-		UserdataController.SetWarehouseItemNum("Sprint Potion", 1);
-		UserdataController.SetWarehouseItemNum("Rage Potion", 1);
-		UserdataController.SetWarehouseItemNum("Recovery Potion", 1);
-		UserdataController.SetWarehouseItemNum("Gem-Lv1", 2);
-		UserdataController.SetWarehouseItemNum("Gem-Lv2", 2);
+		UserdataController.SetWarehouseItemNum(UIShopDirector.ShopwarehouseTags.SprintPotion, 1);
+		UserdataController.SetWarehouseItemNum(UIShopDirector.ShopwarehouseTags.RagePotion, 1);
+		UserdataController.SetWarehouseItemNum(UIShopDirector.ShopwarehouseTags.RecoveryPotion, 1);
+		UserdataController.SetWarehouseItemNum(UIShopDirector.ShopwarehouseTags.Gem_Lv1, 2);
+		UserdataController.SetWarehouseItemNum(UIShopDirector.ShopwarehouseTags.Gem_Lv2, 2);
 
 		UserdataController.SetFirstPlay (false);
 
