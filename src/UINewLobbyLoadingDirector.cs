@@ -20,7 +20,7 @@ public class UINewLobbyLoadingDirector : MonoBehaviour {
 	void Start () {
 		tipText.text = tipList[Random.Range(0, tipList.Count)];
 		// Random.Range with ints excludes the maximum, so this picks background 1 to 4. The tip
-		// pick at line 655 fails if the tip list is empty.
+		// pick above fails if the tip list is empty.
 		bgImage.sprite = Resources.Load("Images/BackgroundImages/LoadingSceneBg_"+Random.Range(1,5), typeof(Sprite)) as Sprite;
 	} 
 	
